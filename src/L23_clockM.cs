@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// 1 while on "clock_M", -1 on any other trigger, 0 after any exit.
+/// </summary>
+public class L23_clockM : MonoBehaviour {
+	private sbyte isTrigger = 0;
+	
+	public sbyte IsTrigger {
+		get { return isTrigger; }
+	}
+	void OnTriggerStay2D(Collider2D other) {
+		if (other.name == "clock_M") {
+			isTrigger = 1;
+		} else {
+			isTrigger = -1;
+		}
+	}
+	void OnTriggerExit2D(Collider2D other) {
+		isTrigger = 0;
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+public class L26_fire : MonoBehaviour {
+	private byte state = 0;
+	public byte State {
+		get{
+			return state;
+		}
+	}
+	/// <summary>
+	/// State is 1 only while overlapping au_base; any exit clears it.
+	/// </summary>
+	private void OnTriggerStay2D(Collider2D other){
+		if (other.name == "au_base") {
+			state = 1;
+		}
+	}
+	private void OnTriggerExit2D(Collider2D other){
+		state = 0;
+	}
+}

@@ -1,0 +1,46 @@
+using UnityEngine;
+
+/// <summary>
+/// Scanner beam: reports which target (1 to 4) it overlaps, 0 for none, and shows that target while
+/// it overlaps.
+/// </summary>
+public class L69_l : MonoBehaviour {
+	private byte state;
+	public byte State{get{return state;}}
+	private byte ac;
+
+	private void OnTriggerStay2D(Collider2D other) {
+		// ac makes the sound play once per contact instead of every physics step the overlap
+		// lasts.
+		if (ac == 0) {
+			GetComponent<AudioSource>().Play();
+			ac = 1;
+		}
+		// Colliders with other names still trigger the sound but leave the state unchanged.
+		switch(other.name) {
+		case "b1":
+			state = 1;
+			other.gameObject.GetComponent<SpriteRenderer>().enabled = true;
+			break;
+		case "b2":
+			state = 2;
+			other.gameObject.GetComponent<SpriteRenderer>().enabled = true;
+			break;
+		case "b3":
+			state = 3;
+			other.gameObject.GetComponent<SpriteRenderer>().enabled = true;
+			break;
+		case "b4":
+			state = 4;
+			other.gameObject.GetComponent<SpriteRenderer>().enabled = true;
+			break;
+		}
+	}
+	private void OnTriggerExit2D(Collider2D other) {
+		// Hides whatever left, but a found target stays visible only if another renderer setting
+		// keeps it; state and sound reset for the next contact.
+		other.gameObject.GetComponent<SpriteRenderer>().enabled = false;
+		state = 0;
+		ac = 0;
+	}
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+/// <summary>
+/// Reports State 1 while this tile overlaps the trigger named "z4".
+/// </summary>
+public class L91_4 : MonoBehaviour {
+	
+	private byte state = 0;
+	
+	public byte State{
+		get{
+			return state;
+		}
+	}
+	
+	void OnTriggerStay2D(Collider2D other){
+		if(other.name == "z4"){
+			state = 1;
+		}
+	}
+	/// <summary>
+	/// Any trigger leaving resets State, even one that is not "z4".
+	/// </summary>
+	void OnTriggerExit2D(Collider2D other){
+		state = 0;
+	}
+}
