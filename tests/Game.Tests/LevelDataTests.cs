@@ -1,0 +1,28 @@
+using UnityEngine;
+using Xunit;
+
+public class LevelDataTests
+{
+	[Fact]
+	public void FreshInstallOpensEveryLevelAndLaterStartsLoadWhatWasSaved()
+	{
+		Scene.Reset();
+		Scene.Object("data").AddComponent<levelData>();
+		Host.Step();
+		for (int i = 1; i <= 101; i++)
+		{
+			Assert.Equal(1, PlayerPrefs.GetInt("Level_" + i));
+			Assert.Equal(1, levelData.levelState[i - 1]);
+		}
+
+		PlayerPrefs.SetInt("Level_5", 2);
+		Host.Clear();
+		PlayerPrefs.path = PlayerPrefs.path;
+		levelData.levelState = new int[101];
+		Scene.Object("data").AddComponent<levelData>();
+		Host.Step();
+		Assert.Equal(2, levelData.levelState[4]);
+		Assert.Equal(1, levelData.levelState[100]);
+		Assert.Empty(Host.errors);
+	}
+}
