@@ -105,8 +105,11 @@ public class menuControl : MonoBehaviour
                     // The start time and isLock feed the release check below. isLock also makes
                     // levelButton do nothing until the release is handled.
                     lastInvokeTime = Time.time;
-                    touchMov = Input.GetTouch(0).deltaPosition;
                     isLock = true;
+                }
+                if (Input.GetTouch(0).phase == TouchPhase.Moved)
+                {
+                    touchMov = Input.GetTouch(0).deltaPosition;
                     // The page on screen moves with its neighbours. The first page has no left one
                     // and the last has no right one, which keeps the indices inside 0 to 4.
                     switch (flag)
