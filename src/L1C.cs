@@ -141,9 +141,8 @@ public class L1C : MonoBehaviour
 			    StartCoroutine(wait(num)); 
 				break;
 			case 2: 
-				// This checks levelState[level + 1], unlike the other levels, which check
-				// levelState[level] for the next one.
-				if(levelData.levelState[level + 1] == 0)  
+				// levelState[level] is the next level; locked (0), it shows the notice.
+				if(levelData.levelState[level] == 0)  
 				{
 					text.enabled = true;    
 					StartCoroutine(wait2());  

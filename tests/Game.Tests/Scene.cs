@@ -48,9 +48,80 @@ static class Scene
 	/// <summary>The script on its own object with a sound source, every public field filled as a scene would.</summary>
 	public static T Build<T>(string name = "manager") where T : MonoBehaviour
 	{
-		var script = Object(name).AddComponent<T>();
+		return (T)Build(typeof(T), name);
+	}
+
+	public static MonoBehaviour Build(Type type, string name = "manager")
+	{
+		var script = (MonoBehaviour)Object(name).AddComponent(type);
 		Fill(script);
 		return script;
+	}
+
+	/// <summary>The keypad's script on the numpad object, its fields filled.</summary>
+	public static T Keypad<T>(GameObject numpad) where T : MonoBehaviour
+	{
+		var keyboard = numpad.AddComponent<T>();
+		Fill(keyboard);
+		typeof(T).GetField("numpad")?.SetValue(keyboard, numpad);
+		return keyboard;
+	}
+
+	/// <summary>The code typed on the keypad's keys, then enter, as its buttons call them.</summary>
+	public static void Enter(MonoBehaviour keyboard, string code)
+	{
+		foreach (char c in code) Call(keyboard, "key", c - '0');
+		Call(keyboard, "key", 10);
+		Host.Step();
+	}
+
+	/// <summary>A public method of a script, called as a button or the engine would.</summary>
+	public static void Call(object script, string method, params object[] args)
+	{
+		script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(script, args);
+	}
+
+	static T Field<T>(object script, string name)
+	{
+		return (T)script.GetType().GetField(name).GetValue(script);
+	}
+
+	/// <summary>The pause menu of level n: open and close, replay, next (refused while locked), menu.</summary>
+	public static void PauseMenu(Type manager, int n, Action<MonoBehaviour> setUp = null)
+	{
+		Reset();
+		var script = Build(manager);
+		var keyboard = manager.Assembly.GetType("L" + n + "_keyboard");
+		if (keyboard != null && manager.GetField("numpad") != null)
+			Fill(Field<GameObject>(script, "numpad").AddComponent(keyboard));
+		setUp?.Invoke(script);
+		Host.Step();
+		var menu = Field<GameObject>(script, "menu");
+		Call(script, "setButton");
+		Host.Run(1.1f);
+		Assert.Equal(0, menu.transform.position.x, 3);
+		Call(script, "setButton");
+		Host.Run(1.1f);
+		Assert.True(menu.transform.position.x < -10, manager.Name);
+
+		Call(script, "menuButton", 1);
+		Host.Run(1.1f);
+		Assert.Equal("level_" + n, Host.lastLoadedLevel);
+		var notice = Field<Text>(script, "text");
+		Call(script, "menuButton", 2);
+		Host.Step();
+		Assert.True(notice.enabled, manager.Name);
+		Host.Run(1.1f);
+		Assert.False(notice.enabled, manager.Name);
+		Assert.Equal("level_" + n, Host.lastLoadedLevel);
+		levelData.levelState[n] = 1;
+		Call(script, "menuButton", 2);
+		Host.Run(1.1f);
+		Assert.Equal("level_" + (n + 1), Host.lastLoadedLevel);
+		Call(script, "menuButton", 3);
+		Host.Run(1.1f);
+		Assert.Equal("menu", Host.lastLoadedLevel);
+		Assert.Empty(Host.errors);
 	}
 
 	public static void Fill(object script)
@@ -98,9 +169,12 @@ static class Scene
 	}
 
 	/// <summary>A finger down on the object and lifted again, a frame each.</summary>
-	public static void Tap(GameObject go)
+	public static void Tap(GameObject go) { Tap(go.transform.position); }
+
+	/// <summary>A finger down at a world point and lifted again, a frame each.</summary>
+	public static void Tap(Vector3 world)
 	{
-		Host.Touch(Host.ScreenPoint(go.transform.position));
+		Host.Touch(Host.ScreenPoint(world));
 		Host.Step();
 		Host.Release();
 		Host.Step();
