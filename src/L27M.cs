@@ -107,8 +107,8 @@ public class L27M : MonoBehaviour {
 							boy.transform.Translate(0,touchMove.y*0.02f,0);
 						}
 						if(girl.transform.position.y > 0){
-							girl.transform.Translate(0,touchPos.y*0.02f,0);
-							boy.transform.Translate(0,touchPos.y*0.02f,0);
+							girl.transform.Translate(0,touchMove.y*0.02f,0);
+							boy.transform.Translate(0,touchMove.y*0.02f,0);
 						}
 					}
 				}

@@ -104,6 +104,8 @@ namespace UnityEngine
 	{
 		public bool isKinematic;
 		public float gravityScale = 1;
+		/// <summary>Linear drag, as the scene sets it.</summary>
+		public float drag;
 		public Vector2 velocity;
 		/// <summary>A force applied for one step of the clock to a body of mass 1.</summary>
 		public void AddForce(Vector2 force) { velocity += force * Host.frameTime; }
@@ -147,7 +149,7 @@ namespace UnityEngine
 			{
 				var body = go.GetComponent<Rigidbody2D>();
 				if (body == null || body.isKinematic || !go.activeInHierarchy) continue;
-				body.velocity += gravity * (body.gravityScale * dt);
+				body.velocity = (body.velocity + gravity * (body.gravityScale * dt)) * (1 / (1 + dt * body.drag));
 				go.transform.position += (Vector3)(body.velocity * dt);
 			}
 		}

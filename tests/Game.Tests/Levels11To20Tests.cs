@@ -6,25 +6,6 @@ public class Levels11To20Tests
 {
 	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
 
-	static GameObject Trigger(string name, Vector3 at, float size, GameObject parent = null)
-	{
-		var go = Scene.Object(name, typeof(BoxCollider2D));
-		go.GetComponent<BoxCollider2D>().size = new Vector2(size, size);
-		go.GetComponent<BoxCollider2D>().isTrigger = true;
-		if (parent != null) go.transform.parent = parent.transform;
-		go.transform.localPosition = at;
-		return go;
-	}
-
-	// A finger held on a point for the given frames, then lifted.
-	static void Hold(Vector3 world, int frames)
-	{
-		Host.Touch(Host.ScreenPoint(world));
-		for (int i = 0; i < frames; i++) Host.Step();
-		Host.Release();
-		Host.Step();
-	}
-
 	[Fact]
 	public void Level11BeamsFillTheColoursThenReachThePowerOnceTheRingOpens()
 	{
@@ -54,10 +35,10 @@ public class Levels11To20Tests
 			rays[i].GetType().GetField("ray").SetValue(rays[i], m.ray[i]);
 			float a = (new[] { 90f, 180f, 270f, 0f }[i] - 45) * 3.14159265f / 180;
 			var direction = new Vector3((float)System.Math.Cos(a), (float)System.Math.Sin(a), 0);
-			m.colors[i] = Trigger(colours[i], direction * 1.6f, 0.3f, m.col);
+			m.colors[i] = Scene.Zone(colours[i], direction * 1.6f, 0.3f, m.col);
 			m.colors[i].GetComponent<SpriteRenderer>().color = new Color(0, 0, 0, 1);
 			rays[i].GetType().GetField(colours[i]).SetValue(rays[i], m.colors[i]);
-			Trigger("block" + i, direction, 0.3f, m.circle);
+			Scene.Zone("block" + i, direction, 0.3f, m.circle);
 		}
 		m.green.transform.position = new Vector3(0, -5.5f, 0);
 		Host.Run(10);
@@ -173,17 +154,17 @@ public class Levels11To20Tests
 			m.xuanNiu[i].transform.rotation = Quaternion.Euler(0, 0, start[i]);
 			m.xuanNiu[i].GetComponent<BoxCollider2D>().size = new Vector2(0.1f, 0.3f);
 			m.xuanNiu[i].GetComponent<BoxCollider2D>().offset = new Vector2(0, 1);
-			Trigger("mark" + i, centre + new Vector3(0, 1, 0), 0.1f);
+			Scene.Zone("mark" + i, centre + new Vector3(0, 1, 0), 0.1f);
 		}
 		m.xuanNiu[4] = Scene.Object("xuanNiu4");
 		m.green.GetComponent<SpriteRenderer>().sortingOrder = -1;
 		Host.Step();
 
-		Hold(m.xuanNiu[0].transform.position, 30);
-		Hold(m.xuanNiu[2].transform.position, 20);
-		Hold(m.xuanNiu[1].transform.position, 40);
+		Scene.Hold(m.xuanNiu[0].transform.position, 30);
+		Scene.Hold(m.xuanNiu[2].transform.position, 20);
+		Scene.Hold(m.xuanNiu[1].transform.position, 40);
 		Assert.Equal(0, levelData.levelState[13]);
-		Hold(m.xuanNiu[3].transform.position, 10);
+		Scene.Hold(m.xuanNiu[3].transform.position, 10);
 		Scene.Solved(14);
 		Host.Run(1.9f);
 		Assert.NotEqual(0, Order(m.green));
@@ -259,7 +240,7 @@ public class Levels11To20Tests
 		bob.radius = 0.3f;
 		bob.offset = new Vector2(0, -2);
 		var pendulum = m.pendulum.AddComponent<L17_pendulum>();
-		Trigger("guoguan", new Vector3(1, -1.73f, 0), 0.2f);
+		Scene.Zone("guoguan", new Vector3(1, -1.73f, 0), 0.2f);
 		m.green.SetActive(false);
 		Host.Step();
 		for (int swing = 0; swing < 6; swing++)

@@ -180,6 +180,26 @@ static class Scene
 		Host.Step();
 	}
 
+	/// <summary>A finger held on a point for the given frames, then lifted.</summary>
+	public static void Hold(Vector3 world, int frames)
+	{
+		Host.Touch(Host.ScreenPoint(world));
+		for (int i = 0; i < frames; i++) Host.Step();
+		Host.Release();
+		Host.Step();
+	}
+
+	/// <summary>A square trigger zone of that name, placed in its parent's space.</summary>
+	public static GameObject Zone(string name, Vector3 at, float size, GameObject parent = null)
+	{
+		var go = Object(name, typeof(BoxCollider2D));
+		go.GetComponent<BoxCollider2D>().size = new Vector2(size, size);
+		go.GetComponent<BoxCollider2D>().isTrigger = true;
+		if (parent != null) go.transform.parent = parent.transform;
+		go.transform.localPosition = at;
+		return go;
+	}
+
 	/// <summary>A finger down at from, moved to to over frames, lifted there.</summary>
 	public static void Drag(Vector3 from, Vector3 to, int frames = 10)
 	{
