@@ -87,20 +87,6 @@ public class Levels11To20Tests
 		Assert.Empty(Host.errors);
 	}
 
-	// Tilts the phone toward the point, easing off near it, until the ball rests there.
-	static void Roll(GameObject ball, Vector3 to)
-	{
-		var body = ball.GetComponent<Rigidbody2D>();
-		for (int i = 0; i < 1000; i++)
-		{
-			Vector3 pull = (to - ball.transform.position) * 1.5f - (Vector3)body.velocity * 1.2f;
-			Input.acceleration = pull.magnitude > 1 ? pull / pull.magnitude : pull;
-			Host.Step();
-			if ((to - ball.transform.position).magnitude < 0.05f && body.velocity.magnitude < 0.1f) break;
-		}
-		Input.acceleration = Vector3.zero;
-	}
-
 	[Fact]
 	public void Level13RollsTheBallOverTheFourYellowsAndRedStartsOver()
 	{
@@ -127,11 +113,11 @@ public class Levels11To20Tests
 		Host.Step();
 		Assert.Equal(Vector2.zero, Physics2D.gravity);
 
-		Roll(m.ball, at[0]);
+		Scene.Tilt(m.ball, at[0], 2, 7);
 		Assert.Equal(new Color(0, 1, 0, 1), yellows[0].GetComponent<SpriteRenderer>().color);
-		Roll(m.ball, red.transform.position);
+		Scene.Tilt(m.ball, red.transform.position, 2, 7);
 		Assert.Equal(new Color(1, 1, 0, 1), yellows[0].GetComponent<SpriteRenderer>().color);
-		foreach (var p in at) Roll(m.ball, p);
+		foreach (var p in at) Scene.Tilt(m.ball, p, 2, 7);
 		Scene.Solved(13);
 		Assert.Equal(0, Order(m.green));
 		Scene.LeaveByGreen(m.green, 13);

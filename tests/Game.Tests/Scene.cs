@@ -189,6 +189,25 @@ static class Scene
 		Host.Step();
 	}
 
+	/// <summary>
+	/// Tilts the phone so that the ball rolls to the point at no more than the given speed, easing
+	/// off near it; push is what the level multiplies the tilt by as a force.
+	/// </summary>
+	public static void Tilt(GameObject ball, Vector3 to, float speed, float push)
+	{
+		var body = ball.GetComponent<Rigidbody2D>();
+		for (int i = 0; i < 3000; i++)
+		{
+			Vector3 gap = to - ball.transform.position;
+			if (gap.magnitude < 0.05f && body.velocity.magnitude < 0.1f) break;
+			Vector3 wanted = gap * (System.Math.Min(speed, gap.magnitude * 2) / System.Math.Max(gap.magnitude, 1e-4f));
+			Vector3 tilt = (wanted - (Vector3)body.velocity) / (push * Host.frameTime) * 0.5f;
+			Input.acceleration = tilt.magnitude > 1 ? tilt / tilt.magnitude : tilt;
+			Host.Step();
+		}
+		Input.acceleration = Vector3.zero;
+	}
+
 	/// <summary>A square trigger zone of that name, placed in its parent's space.</summary>
 	public static GameObject Zone(string name, Vector3 at, float size, GameObject parent = null)
 	{
