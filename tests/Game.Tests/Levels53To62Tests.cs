@@ -281,7 +281,7 @@ public class Levels53To62Tests
 		foreach (var t in new[] { typeof(L53M), typeof(L54M), typeof(L59M), typeof(L61M) })
 			Scene.PauseMenu(t, int.Parse(t.Name.Substring(1, t.Name.Length - 2)));
 		Scene.PauseMenu(typeof(L55M), 55, m => ((L55M)m).button.GetComponent<RectTransform>().sizeDelta = new Vector2(300, 300));
-		Scene.PauseMenu(typeof(L56M), 56, m => { var l = (L56M)m; l.paints = new GameObject[6]; l.flags = new GameObject[6]; for (int i = 0; i < 6; i++) { l.paints[i] = Scene.Object("p" + i); l.flags[i] = Scene.Object("f" + i); } });
+		Scene.PauseMenu(typeof(L56M), 56, m => { var l = (L56M)m; l.paints = new GameObject[6]; l.flags = new GameObject[6]; for (int i = 0; i < 6; i++) { l.paints[i] = Scene.Object("p" + i); l.flags[i] = Scene.Object("f" + i); l.flags[i].GetComponent<SpriteRenderer>().color = new Color(1, 0, 0); } });
 		Scene.PauseMenu(typeof(L57M), 57, m => ((L57M)m).arrows = new[] { Scene.Object("a"), Scene.Object("b"), Scene.Object("c"), Scene.Object("d") });
 		Scene.PauseMenu(typeof(L60M), 60, m => ((L60M)m).beidou = new[] {
 			Scene.Object("a", typeof(L60_1)), Scene.Object("b", typeof(L60_2)), Scene.Object("c", typeof(L60_3)), Scene.Object("d", typeof(L60_4)),
