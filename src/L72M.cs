@@ -231,7 +231,7 @@ public class L72M : MonoBehaviour
     {
         GetComponent<AudioSource>().clip = ac[1];
         GetComponent<AudioSource>().Play();
-        if (count != num)
+        if (count + 1 != num)
         {
             count = 0;
         }

@@ -165,8 +165,10 @@ namespace UnityEngine
 						now.Add((list[i], list[j]));
 			foreach (var pair in now)
 				Notify(pair, touching.Contains(pair) ? "Stay" : "Enter");
+			// As in the engine these scripts were written for, a collider that is disabled or gone
+			// leaves its contacts without an exit message.
 			foreach (var pair in touching)
-				if (!now.Contains(pair)) Notify(pair, "Exit");
+				if (!now.Contains(pair) && pair.Item1.Live && pair.Item2.Live) Notify(pair, "Exit");
 			touching.Clear();
 			touching.UnionWith(now);
 		}
