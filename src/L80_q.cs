@@ -54,41 +54,41 @@ public class L80_q : MonoBehaviour {
                     case 1:
                     //判断是否需要推动图标
                     if (qePos % 5 < 3 && map[qePos / 5, qePos % 5 + 2] == 0 && map[qePos / 5, qePos % 5 + 1] == 1) {
-                        transform.Translate(1, 0, 0);
+                        transform.Translate(1, 0, 0, Space.World);
                         qePos = swap(qePos / 5, qePos % 5 + 1);
                         state = flag;
                     } else if (qePos % 5 < 4 && map[qePos / 5, qePos % 5 + 1] == 0) {
-                        transform.Translate(1, 0, 0);
+                        transform.Translate(1, 0, 0, Space.World);
                         qePos = swap(qePos / 5, qePos % 5 + 1);
                     }
                     break;
                     case 2:
                     if (qePos % 5 > 1 && map[qePos / 5, qePos % 5 - 2] == 0 && map[qePos / 5, qePos % 5 - 1] == 1) {
-                        transform.Translate(-1, 0, 0);
+                        transform.Translate(-1, 0, 0, Space.World);
                         qePos = swap(qePos / 5, qePos % 5 - 1);
                         state = flag;
                     } else if (qePos % 5 > 0 && map[qePos / 5, qePos % 5 - 1] == 0) {
-                        transform.Translate(-1, 0, 0);
+                        transform.Translate(-1, 0, 0, Space.World);
                         qePos = swap(qePos / 5, qePos % 5 - 1);
                     }
                     break;
                     case 3:
                     if (qePos / 5 > 1 && map[qePos / 5 - 2, qePos % 5] == 0 && map[qePos / 5 - 1, qePos % 5] == 1) {
-                        transform.Translate(0, 1, 0);
+                        transform.Translate(0, 1, 0, Space.World);
                         qePos = swap(qePos / 5 - 1, qePos % 5);
                         state = flag;
                     } else if (qePos / 5 > 0 && map[qePos / 5 - 1, qePos % 5] == 0) {
-                        transform.Translate(0, 1, 0);
+                        transform.Translate(0, 1, 0, Space.World);
                         qePos = swap(qePos / 5 - 1, qePos % 5);
                     }
                     break;
                     case 4:
                     if (qePos / 5 < 3 && map[qePos / 5 + 2, qePos % 5] == 0 && map[qePos / 5 + 1, qePos % 5] == 1) {
-                        transform.Translate(0, -1, 0);
+                        transform.Translate(0, -1, 0, Space.World);
                         qePos = swap(qePos / 5 + 1, qePos % 5);
                         state = flag;
                     } else if (qePos / 5 < 4 && map[qePos / 5 + 1, qePos % 5] == 0) {
-                        transform.Translate(0, -1, 0);
+                        transform.Translate(0, -1, 0, Space.World);
                         qePos = swap(qePos / 5 + 1, qePos % 5);
                     }
                     break;
