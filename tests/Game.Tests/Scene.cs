@@ -219,6 +219,30 @@ static class Scene
 		return go;
 	}
 
+	/// <summary>Pieces in a row below the middle, each with its collider and script.</summary>
+	public static GameObject[] Pieces(Type collider, params Type[] scripts)
+	{
+		var pieces = new GameObject[scripts.Length];
+		for (int i = 0; i < pieces.Length; i++)
+		{
+			pieces[i] = Object("piece" + i, collider, scripts[i]);
+			pieces[i].transform.position = new Vector3(-3 + i * 6f / (pieces.Length - 1), -3, 0);
+			pieces[i].transform.localScale = new Vector3(0.4f, 0.4f, 1);
+		}
+		return pieces;
+	}
+
+	/// <summary>Drags every piece onto the zone of that name, zones in a row above the middle in reverse order.</summary>
+	public static void Place(GameObject[] pieces, params string[] zones)
+	{
+		for (int i = 0; i < pieces.Length; i++)
+		{
+			var zone = Zone(zones[i], new Vector3(3 - i * 6f / (pieces.Length - 1), 2, 0), 0.3f);
+			Drag(pieces[i].transform.position, zone.transform.position);
+		}
+		Host.Step();
+	}
+
 	/// <summary>A finger down at from, moved to to over frames, lifted there.</summary>
 	public static void Drag(Vector3 from, Vector3 to, int frames = 10)
 	{
