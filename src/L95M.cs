@@ -189,9 +189,9 @@ public class L95M : MonoBehaviour {
 				StartCoroutine(wait(num));
 				break;
 			case 2:
-				// Skip is refused while the level after next is still locked (0); the notice text
-				// is hidden again by wait2(1) a second later.
-				if (levelData.levelState [level + 1] == 0) {
+				// Skip is refused while the next level is still locked (0); the notice text is
+				// hidden again by wait2(1) a second later.
+				if (levelData.levelState [level] == 0) {
 					text.enabled = true;
 					StartCoroutine(wait2(1));
 				} else {
