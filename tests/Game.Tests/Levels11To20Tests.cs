@@ -288,15 +288,7 @@ public class Levels11To20Tests
 	[Fact]
 	public void Level20HidesTheWhiteForTheCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L20M>();
-		var keypad = Scene.Keypad<L20_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "53294");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "53249");
-		Scene.Solved(20);
+		var m = Scene.SolveByCode<L20M, L20_keyboard>(20, "53294", "53249");
 		Assert.False(m.white.activeSelf);
 		Assert.True(m.green.GetComponent<CircleCollider2D>().enabled);
 		Scene.LeaveByGreen(m.green, 20);

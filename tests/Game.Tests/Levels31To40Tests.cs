@@ -218,15 +218,7 @@ public class Levels31To40Tests
 	[Fact]
 	public void Level37TakesAnyOfItsCodes()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L37M>();
-		var keypad = Scene.Keypad<L37_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "1261");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "1827");
-		Scene.Solved(37);
+		var m = Scene.SolveByCode<L37M, L37_keyboard>(37, "1261", "1827");
 		Scene.LeaveByGreen(m.green, 37);
 	}
 
@@ -340,15 +332,7 @@ public class Levels31To40Tests
 	[Fact]
 	public void Level40TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L40M>();
-		var keypad = Scene.Keypad<L40_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "54532");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "54523");
-		Scene.Solved(40);
+		var m = Scene.SolveByCode<L40M, L40_keyboard>(40, "54532", "54523");
 		Scene.LeaveByGreen(m.green, 40);
 	}
 

@@ -55,15 +55,7 @@ public class Levels43To52Tests
 	[Fact]
 	public void Level44TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L44M>();
-		var keypad = Scene.Keypad<L44_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "862135");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "862153");
-		Scene.Solved(44);
+		var m = Scene.SolveByCode<L44M, L44_keyboard>(44, "862135", "862153");
 		Scene.LeaveByGreen(m.green, 44);
 	}
 
@@ -211,15 +203,7 @@ public class Levels43To52Tests
 	[Fact]
 	public void Level50TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L50M>();
-		var keypad = Scene.Keypad<L50_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "1453128");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "1453182");
-		Scene.Solved(50);
+		var m = Scene.SolveByCode<L50M, L50_keyboard>(50, "1453128", "1453182");
 		Scene.LeaveByGreen(m.green, 50);
 	}
 

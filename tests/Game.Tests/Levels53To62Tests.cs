@@ -175,15 +175,7 @@ public class Levels53To62Tests
 	[Fact]
 	public void Level59TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L59M>();
-		var keypad = Scene.Keypad<L59_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "594201341");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "594201314");
-		Scene.Solved(59);
+		var m = Scene.SolveByCode<L59M, L59_keyboard>(59, "594201341", "594201314");
 		Scene.LeaveByGreen(m.green, 59);
 	}
 

@@ -39,15 +39,7 @@ public class Levels63To72Tests
 	[Fact]
 	public void Level64TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L64M>();
-		var keypad = Scene.Keypad<L64_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "643580");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "643508");
-		Scene.Solved(64);
+		var m = Scene.SolveByCode<L64M, L64_keyboard>(64, "643580", "643508");
 		Scene.LeaveByGreen(m.green, 64);
 	}
 
@@ -97,15 +89,7 @@ public class Levels63To72Tests
 	[Fact]
 	public void Level67TakesEitherCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L67M>();
-		var keypad = Scene.Keypad<L67_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "1906059");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "190659");
-		Scene.Solved(67);
+		var m = Scene.SolveByCode<L67M, L67_keyboard>(67, "1906059", "190659");
 		Scene.LeaveByGreen(m.green, 67);
 	}
 

@@ -70,15 +70,7 @@ public class Levels73To82Tests
 	[Fact]
 	public void Level75TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L75M>();
-		var keypad = Scene.Keypad<L75_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "12345678");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "123456780");
-		Scene.Solved(75);
+		var m = Scene.SolveByCode<L75M, L75_keyboard>(75, "12345678", "123456780");
 		Scene.LeaveByGreen(m.green, 75);
 	}
 
@@ -109,15 +101,7 @@ public class Levels73To82Tests
 	[Fact]
 	public void Level77TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L77M>();
-		var keypad = Scene.Keypad<L77_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "25142254");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "25142245");
-		Scene.Solved(77);
+		var m = Scene.SolveByCode<L77M, L77_keyboard>(77, "25142254", "25142245");
 		Scene.LeaveByGreen(m.green, 77);
 	}
 

@@ -92,15 +92,7 @@ public class Levels83To92Tests
 	[Fact]
 	public void Level86TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L86M>();
-		var keypad = Scene.Keypad<L86_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "536");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "0536");
-		Scene.Solved(86);
+		var m = Scene.SolveByCode<L86M, L86_keyboard>(86, "536", "0536");
 		Scene.LeaveByGreen(m.green, 86);
 	}
 
@@ -165,15 +157,7 @@ public class Levels83To92Tests
 	[Fact]
 	public void Level89TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L89M>();
-		var keypad = Scene.Keypad<L89_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "951290412");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "951290411");
-		Scene.Solved(89);
+		var m = Scene.SolveByCode<L89M, L89_keyboard>(89, "951290412", "951290411");
 		Scene.LeaveByGreen(m.green, 89);
 	}
 
@@ -230,15 +214,7 @@ public class Levels83To92Tests
 	[Fact]
 	public void Level92TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L92M>();
-		var keypad = Scene.Keypad<L92_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "341986");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "341968");
-		Scene.Solved(92);
+		var m = Scene.SolveByCode<L92M, L92_keyboard>(92, "341986", "341968");
 		Scene.LeaveByGreen(m.green, 92);
 	}
 

@@ -34,15 +34,7 @@ public class Levels93To101Tests
 	[Fact]
 	public void Level94TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L94M>();
-		var keypad = Scene.Keypad<L94_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "745320");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "745302");
-		Scene.Solved(94);
+		var m = Scene.SolveByCode<L94M, L94_keyboard>(94, "745320", "745302");
 		Scene.LeaveByGreen(m.green, 94);
 	}
 
@@ -124,15 +116,7 @@ public class Levels93To101Tests
 	[Fact]
 	public void Level97TakesItsCode()
 	{
-		Scene.Reset();
-		var m = Scene.Build<L97M>();
-		var keypad = Scene.Keypad<L97_keyboard>(m.numpad);
-		Host.Step();
-		m.keyButton();
-		Scene.Enter(keypad, "954");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "945");
-		Scene.Solved(97);
+		var m = Scene.SolveByCode<L97M, L97_keyboard>(97, "954", "945");
 		Scene.LeaveByGreen(m.green, 97);
 	}
 

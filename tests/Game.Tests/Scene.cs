@@ -67,6 +67,24 @@ static class Scene
 		return keyboard;
 	}
 
+	/// <summary>
+	/// A keypad level played: the numpad opened, a wrong code typed and cleared, then the right one
+	/// typed, which solves level n.
+	/// </summary>
+	public static T SolveByCode<T, K>(int n, string wrong, string right) where T : MonoBehaviour where K : MonoBehaviour
+	{
+		Reset();
+		var level = Build<T>();
+		var keypad = Keypad<K>(Field<GameObject>(level, "numpad"));
+		Host.Step();
+		Call(level, "keyButton");
+		Enter(keypad, wrong);
+		Assert.Equal("", Field<Text>(keypad, "text").text);
+		Enter(keypad, right);
+		Solved(n);
+		return level;
+	}
+
 	/// <summary>The code typed on the keypad's keys, then enter, as its buttons call them.</summary>
 	public static void Enter(MonoBehaviour keyboard, string code)
 	{
