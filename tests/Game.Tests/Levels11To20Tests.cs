@@ -74,10 +74,7 @@ public class Levels11To20Tests
 		Scene.Tap(new Vector3(0, -3, 0));
 		Host.Run(1.1f);
 		Assert.Null(Host.lastLoadedLevel);
-		Scene.Enter(keypad, "1300000000");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "13000000000");
-		Scene.Solved(12);
+		Scene.Code(keypad, "1300000000", "13000000000", 12);
 		Assert.Equal("L12", m.backGround.GetComponent<SpriteRenderer>().sprite.name);
 		Assert.False(keypad.logo);
 		Assert.False(m.key_Button.interactable);

@@ -43,20 +43,10 @@ public class Levels21To30Tests
 	{
 		Scene.Reset();
 		var m = Scene.Build<L22M>();
-		string[] animals = { "chicken", "pig", "mouse", "horse", "tiger", "dragon" };
-		m.cz = new GameObject[6];
-		var bases = new GameObject[6];
-		for (int i = 0; i < 6; i++)
-		{
-			m.cz[i] = Scene.Object(animals[i], typeof(BoxCollider2D), m.GetType().Assembly.GetType("L22" + animals[i]));
-			m.cz[i].transform.position = new Vector3(-3 + i * 1.2f, -3, 0);
-			bases[i] = Scene.Zone(animals[i] + "_base", new Vector3(3 - i * 1.2f, 2, 0), 0.6f);
-		}
+		m.cz = Scene.Pieces(typeof(BoxCollider2D), typeof(L22chicken), typeof(L22pig), typeof(L22mouse), typeof(L22horse), typeof(L22tiger), typeof(L22dragon));
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		for (int i = 0; i < 5; i++) Scene.Drag(m.cz[i].transform.position, bases[i].transform.position);
-		Assert.Equal(0, levelData.levelState[21]);
-		Scene.Drag(m.cz[5].transform.position, bases[5].transform.position);
+		Scene.Place(22, m.cz, "chicken_base", "pig_base", "mouse_base", "horse_base", "tiger_base", "dragon_base");
 		Host.Step();
 		Scene.Solved(22);
 		Assert.Equal(0, Order(m.green));
@@ -112,10 +102,7 @@ public class Levels21To30Tests
 		Assert.Equal(0.2f, mask.GetTextureOffset("_Mask").y, 3);
 		Input.acceleration = Vector3.zero;
 		m.keyButton();
-		Scene.Enter(keypad, "37850");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "37805");
-		Scene.Solved(24);
+		Scene.Code(keypad, "37850", "37805", 24);
 		Assert.False(m.halo);
 		Assert.False(m.key_button.interactable);
 		Scene.LeaveByGreen(m.green, 24);
@@ -145,22 +132,11 @@ public class Levels21To30Tests
 	{
 		Scene.Reset();
 		var m = Scene.Build<L26M>();
-		System.Type[] pieces = { typeof(L26_fire), typeof(L26_wood), typeof(L26_au), typeof(L26_water), typeof(L26_lady) };
-		string[] bases = { "au_base", "lady_base", "wood_base", "fire_base", "water_base" };
-		m.wx = new GameObject[5];
-		m.wxBase = new GameObject[5];
-		var zones = new GameObject[5];
-		for (int i = 0; i < 5; i++)
-		{
-			m.wx[i] = Scene.Object("wx" + i, typeof(CircleCollider2D), pieces[i]);
-			m.wx[i].transform.position = new Vector3(-2.4f + i * 1.2f, -3, 0);
-			zones[i] = Scene.Zone(bases[i], new Vector3(2.4f - i * 1.2f, 2, 0), 0.6f);
-			m.wxBase[i] = Scene.Object("wxBase" + i);
-			m.wxBase[i].transform.position = new Vector3(-2.4f + i * 1.2f, 4, 0);
-		}
+		m.wx = Scene.Pieces(typeof(CircleCollider2D), typeof(L26_fire), typeof(L26_wood), typeof(L26_au), typeof(L26_water), typeof(L26_lady));
+		m.wxBase = Scene.Bases(5);
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		for (int i = 0; i < 5; i++) Scene.Drag(m.wx[i].transform.position, zones[i].transform.position);
+		Scene.Place(26, m.wx, "au_base", "lady_base", "wood_base", "fire_base", "water_base");
 		Host.Run(1.1f);
 		Scene.Solved(26);
 		Assert.True((m.wxBase[3].transform.position - m.wx[3].transform.position).magnitude < 0.001f);
@@ -182,10 +158,7 @@ public class Levels21To30Tests
 		Scene.Drag(new Vector3(0, 3, 0), new Vector3(0, 2.5f, 0));
 		Assert.Equal(2, m.girl.transform.position.y, 3);
 		m.keyButton();
-		Scene.Enter(keypad, "4248");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "4284");
-		Scene.Solved(27);
+		Scene.Code(keypad, "4248", "4284", 27);
 		Assert.False(m.girl);
 		Assert.True(m.power.activeSelf);
 		Scene.LeaveByGreen(m.green, 27);
@@ -284,10 +257,7 @@ public class Levels21To30Tests
 		Host.Release(1);
 		Host.Step();
 		m.keyButton();
-		Scene.Enter(keypad, "921836");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "921863");
-		Scene.Solved(30);
+		Scene.Code(keypad, "921836", "921863", 30);
 		Assert.False(m.key_button.interactable);
 		Scene.LeaveByGreen(m.green, 30);
 	}

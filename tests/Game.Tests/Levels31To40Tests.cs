@@ -133,24 +133,12 @@ public class Levels31To40Tests
 	{
 		Scene.Reset();
 		var m = Scene.Build<L35M>();
-		System.Type[] parts = { typeof(L35_headl), typeof(L35_hand1), typeof(L35_hand2), typeof(L35_headr), typeof(L35_hand3), typeof(L35_hand4) };
-		string[] bases = { "head_br", "hand3_br", "hand4_br", "head_bl", "hand1_bl", "hand2_bl" };
-		m.body = new GameObject[6];
-		m.bodybase = new GameObject[6];
-		var zones = new GameObject[6];
-		for (int i = 0; i < 6; i++)
-		{
-			m.body[i] = Scene.Object("body" + i, typeof(BoxCollider2D), parts[i]);
-			m.body[i].GetComponent<BoxCollider2D>().size = new Vector2(0.5f, 0.5f);
-			m.body[i].transform.position = new Vector3(-3 + i * 1.2f, -3, 0);
-			zones[i] = Scene.Zone(bases[i], new Vector3(3 - i * 1.2f, 2, 0), 0.5f);
-			m.bodybase[i] = Scene.Object("bodybase" + i);
-			m.bodybase[i].transform.position = new Vector3(-3 + i * 1.2f, 4, 0);
-		}
+		m.body = Scene.Pieces(typeof(BoxCollider2D), typeof(L35_headl), typeof(L35_hand1), typeof(L35_hand2), typeof(L35_headr), typeof(L35_hand3), typeof(L35_hand4));
+		m.bodybase = Scene.Bases(6);
 		m.green.GetComponent<CircleCollider2D>().enabled = false;
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		for (int i = 0; i < 6; i++) Scene.Drag(m.body[i].transform.position, zones[i].transform.position);
+		Scene.Place(35, m.body, "head_br", "hand3_br", "hand4_br", "head_bl", "hand1_bl", "hand2_bl");
 		Host.Step();
 		Host.Run(1.1f);
 		Scene.Solved(35);

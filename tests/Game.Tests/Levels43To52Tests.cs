@@ -125,10 +125,7 @@ public class Levels43To52Tests
 		Host.Step();
 		m.coloc();
 		m.keyButton();
-		Scene.Enter(keypad, "9");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, m.ThisTime);
-		Scene.Solved(47);
+		Scene.Code(keypad, "9", m.ThisTime, 47);
 		Assert.True(m.power.activeSelf);
 		Assert.False(m.key_button.interactable);
 		Scene.LeaveByGreen(m.green, 47);

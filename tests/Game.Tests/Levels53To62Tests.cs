@@ -19,10 +19,7 @@ public class Levels53To62Tests
 		Scene.Drag(m.numbers[1].transform.position, new Vector3(1, 3, 0));
 		Assert.Equal(2, m.numbers[1].transform.position.x, 3);
 		m.keyButton();
-		Scene.Enter(keypad, "27495");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, "27459");
-		Scene.Solved(53);
+		Scene.Code(keypad, "27495", "27459", 53);
 		Assert.True(m.power.activeSelf);
 		Assert.False(m.key_button.interactable);
 		Scene.LeaveByGreen(m.green, 53);
@@ -184,26 +181,11 @@ public class Levels53To62Tests
 	{
 		Scene.Reset();
 		var m = Scene.Build<L60M>();
-		System.Type[] stars = { typeof(L60_1), typeof(L60_2), typeof(L60_3), typeof(L60_4), typeof(L60_5), typeof(L60_6), typeof(L60_7) };
-		m.beidou = new GameObject[7];
-		m.beidouBase = new GameObject[7];
-		var zones = new GameObject[7];
-		for (int i = 0; i < 7; i++)
-		{
-			m.beidou[i] = Scene.Object("star" + i, typeof(CircleCollider2D), stars[i]);
-			m.beidou[i].GetComponent<CircleCollider2D>().radius = 0.25f;
-			m.beidou[i].transform.position = new Vector3(-3 + i, -3, 0);
-			zones[i] = Scene.Zone("c" + (i + 1), new Vector3(3 - i, 2, 0), 0.4f);
-			m.beidouBase[i] = Scene.Object("base" + i);
-		}
+		m.beidou = Scene.Pieces(typeof(CircleCollider2D), typeof(L60_1), typeof(L60_2), typeof(L60_3), typeof(L60_4), typeof(L60_5), typeof(L60_6), typeof(L60_7));
+		m.beidouBase = Scene.Bases(7);
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		for (int i = 0; i < 7; i++)
-		{
-			Assert.Equal(0, levelData.levelState[59]);
-			Scene.Drag(m.beidou[i].transform.position, zones[i].transform.position);
-		}
-		Host.Step();
+		Scene.Place(60, m.beidou, "c1", "c2", "c3", "c4", "c5", "c6", "c7");
 		Host.Run(1.1f);
 		Scene.Solved(60);
 		Assert.Equal(0, Order(m.green));

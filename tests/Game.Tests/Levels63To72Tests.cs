@@ -98,24 +98,11 @@ public class Levels63To72Tests
 	{
 		Scene.Reset();
 		var m = Scene.Build<L68M>();
-		System.Type[] boards = { typeof(L68_1), typeof(L68_2), typeof(L68_3), typeof(L68_4), typeof(L68_5), typeof(L68_6), typeof(L68_7) };
-		m.boards = new GameObject[7];
-		var zones = new GameObject[7];
-		for (int i = 0; i < 7; i++)
-		{
-			m.boards[i] = Scene.Object("board" + i, typeof(PolygonCollider2D), boards[i]);
-			m.boards[i].GetComponent<PolygonCollider2D>().points = new[] { new Vector2(-0.3f, -0.3f), new Vector2(0.3f, -0.3f), new Vector2(0, 0.3f) };
-			m.boards[i].transform.position = new Vector3(-3 + i, -3, 0);
-			zones[i] = Scene.Zone("p" + (i + 1), new Vector3(3 - i, 2, 0), 0.3f);
-		}
+		m.boards = Scene.Pieces(typeof(PolygonCollider2D), typeof(L68_1), typeof(L68_2), typeof(L68_3), typeof(L68_4), typeof(L68_5), typeof(L68_6), typeof(L68_7));
 		m.power.SetActive(false);
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		for (int i = 0; i < 7; i++)
-		{
-			Assert.Equal(0, levelData.levelState[67]);
-			Scene.Drag(m.boards[i].transform.position, zones[i].transform.position);
-		}
+		Scene.Place(68, m.boards, "p1", "p2", "p3", "p4", "p5", "p6", "p7");
 		Host.Step();
 		Scene.Solved(68);
 		Assert.True(m.power.activeSelf);

@@ -224,10 +224,7 @@ public class Levels73To82Tests
 		}
 		Assert.Equal("458622917", code);
 		m.keyButton();
-		Scene.Enter(keypad, "45862291");
-		Assert.Equal("", keypad.text.text);
-		Scene.Enter(keypad, code);
-		Scene.Solved(81);
+		Scene.Code(keypad, "45862291", code, 81);
 		Assert.True(m.power.activeSelf);
 		Scene.LeaveByGreen(m.green, 81);
 	}

@@ -13,15 +13,14 @@ public class Levels83To92Tests
 		Scene.Reset();
 		var m = Scene.Build<L83M>();
 		m.letters = Scene.Pieces(typeof(CircleCollider2D), typeof(L83_1), typeof(L83_2), typeof(L83_3), typeof(L83_4), typeof(L83_5));
-		m.circles = new GameObject[5];
-		for (int i = 0; i < 5; i++) m.circles[i] = Scene.Object("circle" + i);
+		m.circles = Scene.Bases(5);
 		m.green.GetComponent<CircleCollider2D>().enabled = false;
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		Scene.Place(m.letters, "co", "ci", "ca", "cn", "cw");
+		Scene.Place(83, m.letters, "co", "ci", "ca", "cn", "cw");
 		Host.Run(1.1f);
 		Scene.Solved(83);
-		Assert.True(m.letters[4].transform.position.magnitude < 0.001f);
+		Assert.True((m.letters[4].transform.position - m.circles[4].transform.position).magnitude < 0.001f);
 		Assert.Equal(0, Order(m.green));
 		Scene.LeaveByGreen(m.green, 83);
 	}
@@ -146,7 +145,7 @@ public class Levels83To92Tests
 		m.power.SetActive(false);
 		m.green.transform.position = new Vector3(0, 4, 0);
 		Host.Step();
-		Scene.Place(fish, "f11", "f22", "f33");
+		Scene.Place(88, fish, "f11", "f22", "f33");
 		Host.Step();
 		Scene.Solved(88);
 		Assert.True(m.power.activeSelf);
@@ -201,11 +200,10 @@ public class Levels83To92Tests
 		Scene.Reset();
 		var m = Scene.Build<L91M>();
 		m.letters = Scene.Pieces(typeof(CircleCollider2D), typeof(L91_1), typeof(L91_2), typeof(L91_3), typeof(L91_4), typeof(L91_5));
-		m.circles = new GameObject[5];
-		for (int i = 0; i < 5; i++) m.circles[i] = Scene.Object("circle" + i);
+		m.circles = Scene.Bases(5);
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		Scene.Place(m.letters, "z1", "z2", "z3", "z4", "z5");
+		Scene.Place(91, m.letters, "z1", "z2", "z3", "z4", "z5");
 		Host.Run(1.1f);
 		Scene.Solved(91);
 		Scene.LeaveByGreen(m.green, 91);

@@ -78,11 +78,17 @@ static class Scene
 		var keypad = Keypad<K>(Field<GameObject>(level, "numpad"));
 		Host.Step();
 		Call(level, "keyButton");
+		Code(keypad, wrong, right, n);
+		return level;
+	}
+
+	/// <summary>A wrong code typed and cleared, then the right one, which solves level n.</summary>
+	public static void Code(MonoBehaviour keypad, string wrong, string right, int n)
+	{
 		Enter(keypad, wrong);
 		Assert.Equal("", Field<Text>(keypad, "text").text);
 		Enter(keypad, right);
 		Solved(n);
-		return level;
 	}
 
 	/// <summary>The code typed on the keypad's keys, then enter, as its buttons call them.</summary>
@@ -250,15 +256,31 @@ static class Scene
 		return pieces;
 	}
 
-	/// <summary>Drags every piece onto the zone of that name, zones in a row above the middle in reverse order.</summary>
-	public static void Place(GameObject[] pieces, params string[] zones)
+	/// <summary>
+	/// Drags every piece onto the zone of that name, zones in a row above the middle in reverse
+	/// order; level n stays unsolved until the last piece is in.
+	/// </summary>
+	public static void Place(int n, GameObject[] pieces, params string[] zones)
 	{
 		for (int i = 0; i < pieces.Length; i++)
 		{
 			var zone = Zone(zones[i], new Vector3(3 - i * 6f / (pieces.Length - 1), 2, 0), 0.3f);
+			Assert.Equal(0, levelData.levelState[n - 1]);
 			Drag(pieces[i].transform.position, zone.transform.position);
 		}
 		Host.Step();
+	}
+
+	/// <summary>Plain objects, one a piece, where the pieces go once the level is solved.</summary>
+	public static GameObject[] Bases(int count)
+	{
+		var bases = new GameObject[count];
+		for (int i = 0; i < count; i++)
+		{
+			bases[i] = Object("base" + i);
+			bases[i].transform.position = new Vector3(-3 + i, 4, 0);
+		}
+		return bases;
 	}
 
 	/// <summary>A finger down at from, moved to to over frames, lifted there.</summary>
