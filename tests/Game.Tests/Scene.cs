@@ -154,7 +154,7 @@ static class Scene
 		{
 			Type type = field.FieldType;
 			object value = field.GetValue(script);
-			if (type.IsArray && Make(type.GetElementType(), field.Name + "0") != null)
+			if (type.IsArray && Makes(type.GetElementType()))
 			{
 				var array = (Array)value ?? Array.CreateInstance(type.GetElementType(), 0);
 				for (int i = 0; i < array.Length; i++)
@@ -164,6 +164,11 @@ static class Scene
 			else if (value == null || value.Equals(null))
 				field.SetValue(script, Make(type, field.Name));
 		}
+	}
+
+	static bool Makes(Type type)
+	{
+		return type == typeof(GameObject) || type == typeof(Sprite) || type == typeof(AudioClip) || typeof(Component).IsAssignableFrom(type);
 	}
 
 	static object Make(Type type, string name)
