@@ -235,6 +235,9 @@ public class menuControl : MonoBehaviour
                             break;
                     }
                     isLock = false;
+                    // A release with the page at exactly 0 sets no flagLR, so it must not keep
+                    // the last swipe's.
+                    flagLR = 0;
                 }
             }
         }

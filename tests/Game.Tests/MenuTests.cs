@@ -37,6 +37,8 @@ public class MenuTests
 		Assert.Equal(0, menu.menu[1].transform.position.x, 3);
 		Assert.True(menu.menu[0].transform.position.x < -6);
 
+		Swipe(0, 0);
+		Assert.Equal(0, menu.menu[1].transform.position.x, 3);
 		Swipe(-50, 50);
 		Assert.Equal(0, menu.menu[1].transform.position.x, 3);
 		Assert.True(menu.menu[2].transform.position.x > 6);
