@@ -4,8 +4,6 @@ using Xunit;
 
 public class Levels11To20Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level11BeamsFillTheColoursThenReachThePowerOnceTheRingOpens()
 	{
@@ -116,7 +114,7 @@ public class Levels11To20Tests
 		Assert.Equal(new Color(1, 1, 0, 1), yellows[0].GetComponent<SpriteRenderer>().color);
 		foreach (var p in at) Scene.Tilt(m.ball, p, 2, 7);
 		Scene.Solved(13);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 13);
 	}
 
@@ -150,9 +148,9 @@ public class Levels11To20Tests
 		Scene.Hold(m.xuanNiu[3].transform.position, 10);
 		Scene.Solved(14);
 		Host.Run(1.9f);
-		Assert.NotEqual(0, Order(m.green));
+		Assert.NotEqual(0, Scene.Order(m.green));
 		Host.Run(0.2f);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 14);
 	}
 

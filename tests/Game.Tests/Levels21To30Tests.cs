@@ -4,8 +4,6 @@ using Xunit;
 
 public class Levels21To30Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level21TapsTheButtonThreeTimesWithTheGearsFlagsAddingUpToSix()
 	{
@@ -34,7 +32,7 @@ public class Levels21To30Tests
 		Host.Step();
 		Scene.Solved(21);
 		Assert.False(m.button);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 21);
 	}
 
@@ -49,7 +47,7 @@ public class Levels21To30Tests
 		Scene.Place(22, m.cz, "chicken_base", "pig_base", "mouse_base", "horse_base", "tiger_base", "dragon_base");
 		Host.Step();
 		Scene.Solved(22);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 22);
 	}
 
@@ -84,7 +82,7 @@ public class Levels21To30Tests
 		Host.Step();
 		Scene.Solved(23);
 		Assert.False(m.china);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 23);
 	}
 
@@ -140,7 +138,7 @@ public class Levels21To30Tests
 		Host.Run(1.1f);
 		Scene.Solved(26);
 		Assert.True((m.wxBase[3].transform.position - m.wx[3].transform.position).magnitude < 0.001f);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 26);
 	}
 

@@ -6,8 +6,6 @@ using Xunit;
 
 public class Levels31To40Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level31PlaysTheTuneAndAWrongKeyStartsOver()
 	{
@@ -23,7 +21,7 @@ public class Levels31To40Tests
 		Assert.Equal(0, levelData.levelState[30]);
 		Host.Run(0.2f);
 		Scene.Solved(31);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 31);
 	}
 
@@ -53,7 +51,7 @@ public class Levels31To40Tests
 		Scene.Tilt(m.ball, endB.transform.position, 0.2f, 10);
 		Host.Step();
 		Scene.Solved(32);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 32);
 	}
 
@@ -123,7 +121,7 @@ public class Levels31To40Tests
 		Host.Run(2);
 		Assert.Equal(-1.2f, m.number6.transform.position.y, 1);
 		Scene.Solved(34);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Input.acceleration = Vector3.zero;
 		Scene.LeaveByGreen(m.green, 34);
 	}
@@ -313,7 +311,7 @@ public class Levels31To40Tests
 		Run(0, 8);
 		Host.Step();
 		Scene.Solved(39);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 39);
 	}
 

@@ -5,8 +5,6 @@ using Xunit;
 
 public class Levels43To52Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level43TurnsTheArrowToEachSectorAndPlacesThatAnimal()
 	{
@@ -85,7 +83,7 @@ public class Levels43To52Tests
 		Host.Step();
 		Scene.Solved(45);
 		Assert.False(m.circles[0]);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 45);
 	}
 
@@ -192,7 +190,7 @@ public class Levels43To52Tests
 		Host.Run(1.1f);
 		Scene.Solved(49);
 		Assert.False(Input.compass.enabled);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		m.green.transform.position = new Vector3(0, -4, 0);
 		Scene.LeaveByGreen(m.green, 49);
 	}

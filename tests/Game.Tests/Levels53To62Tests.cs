@@ -4,8 +4,6 @@ using Xunit;
 
 public class Levels53To62Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level53MovesTheNumbersAsideAndTakesTheCode()
 	{
@@ -70,7 +68,7 @@ public class Levels53To62Tests
 		Assert.False(m.button.gameObject.activeSelf);
 		Host.Run(1.1f);
 		Scene.Solved(55);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 55);
 	}
 
@@ -134,7 +132,7 @@ public class Levels53To62Tests
 		Assert.Equal(-6.4f + 1.85f, m.arrows[1].transform.position.y, 3);
 		Assert.Equal(-3.6f + 0.64f, m.arrows[2].transform.position.x, 3);
 		Scene.Solved(57);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 57);
 	}
 
@@ -188,7 +186,7 @@ public class Levels53To62Tests
 		Scene.Place(60, m.beidou, "c1", "c2", "c3", "c4", "c5", "c6", "c7");
 		Host.Run(1.1f);
 		Scene.Solved(60);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 60);
 	}
 
@@ -245,7 +243,7 @@ public class Levels53To62Tests
 		Input.acceleration = Vector3.zero;
 		Host.Step();
 		Scene.Solved(62);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 62);
 	}
 

@@ -4,8 +4,6 @@ using Xunit;
 
 public class Levels63To72Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level63TapsTheOddColourAndEverySecondMissReshuffles()
 	{

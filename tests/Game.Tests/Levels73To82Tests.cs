@@ -4,8 +4,6 @@ using Xunit;
 
 public class Levels73To82Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level73OpensTheLeftDoorAndTakesItsCode()
 	{
@@ -117,7 +115,7 @@ public class Levels73To82Tests
 		m.setButton();
 		Host.Run(1.1f);
 		Scene.Solved(78);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 78);
 	}
 

@@ -5,8 +5,6 @@ using Xunit;
 
 public class Levels83To92Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level83PlacesTheFiveLetters()
 	{
@@ -21,7 +19,7 @@ public class Levels83To92Tests
 		Host.Run(1.1f);
 		Scene.Solved(83);
 		Assert.True((m.letters[4].transform.position - m.circles[4].transform.position).magnitude < 0.001f);
-		Assert.Equal(0, Order(m.green));
+		Assert.Equal(0, Scene.Order(m.green));
 		Scene.LeaveByGreen(m.green, 83);
 	}
 

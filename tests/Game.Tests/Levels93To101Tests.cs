@@ -5,8 +5,6 @@ using Xunit;
 
 public class Levels93To101Tests
 {
-	static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
-
 	[Fact]
 	public void Level93RollsTheBallThroughTheThreeTargets()
 	{

@@ -315,6 +315,9 @@ static class Scene
 		}
 	}
 
+	/// <summary>The sorting order a level sets to show a sprite.</summary>
+	public static int Order(GameObject go) { return go.GetComponent<SpriteRenderer>().sortingOrder; }
+
 	/// <summary>A tap on green loads the next level after the transition.</summary>
 	public static void LeaveByGreen(GameObject green, int n)
 	{
