@@ -169,8 +169,12 @@ namespace UnityEngine
 		{
 			foreach (var obj in toDestroy)
 			{
-				var go = obj as GameObject ?? ((Component)obj).gameObject;
-				Remove(go);
+				if (obj is GameObject go) Remove(go);
+				else if (obj is Component c && c.gameObject.Components.Remove(c))
+				{
+					c.destroyed = true;
+					routines.RemoveAll(r => r.owner == c);
+				}
 			}
 			toDestroy.Clear();
 			foreach (var f in fingers.ToArray())
