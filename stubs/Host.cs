@@ -173,7 +173,7 @@ namespace UnityEngine
 				else if (obj is Component c && c.gameObject.Components.Remove(c))
 				{
 					c.destroyed = true;
-					routines.RemoveAll(r => r.owner == c);
+					routines.RemoveAll(r => ReferenceEquals(r.owner, c));
 				}
 			}
 			toDestroy.Clear();
@@ -190,7 +190,7 @@ namespace UnityEngine
 			go.destroyed = true;
 			foreach (var c in go.Components) c.destroyed = true;
 			objects.Remove(go);
-			routines.RemoveAll(r => r.owner.gameObject == go);
+			routines.RemoveAll(r => ReferenceEquals(r.owner.gameObject, go));
 		}
 
 		/// <summary>Puts a finger down at a screen point, or moves it there if it is down.</summary>
