@@ -101,6 +101,7 @@ public class L100M : MonoBehaviour {
 						PlayerPrefs.SetInt("Level_" + level, 2);
 					}
 					isGuoguan = true;
+					i = 0;
 					power.SetActive(true);
 				}
 			}
@@ -220,7 +221,7 @@ public class L100M : MonoBehaviour {
 		}
 		else{
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if(i == 0) numpad.SetActive(false);
 		}
 	}
 }

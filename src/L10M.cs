@@ -138,6 +138,7 @@ public class L10M : MonoBehaviour
 			    // with full opacity.
 			    backGround.GetComponent<SpriteRenderer>().color = new Color(255, 255, 255, 255);
 			  	isGuoguan = true;
+			  	i = 0;
 			  	word.SetActive(false);
 			  	// levelState is zero-based, so index level - 1 is this level, while the
 			  	// PlayerPrefs keys are one-based. 2 marks a level as solved and is never lowered;
@@ -302,7 +303,7 @@ public class L10M : MonoBehaviour
 				break;
 			case 2:
 				yield return new WaitForSeconds (0.5f);
-				numpad.SetActive(false);  
+				if(i == 0) numpad.SetActive(false);  
 				break;
 		}
 	}

@@ -11,6 +11,7 @@ public class L12M : MonoBehaviour {
 	private byte i = 0;
 	private byte level;
 	private bool isSet = false;
+	private bool isGuoguan = false;
     private admob.Admob ad;
 
 	private Vector3 wp;
@@ -69,9 +70,9 @@ public class L12M : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Leaving only works after the keypad has swapped the background to the "L12" sprite, and
-		// only with the menu closed; it fires on every frame a single touch is held, so the
-		// interstitial and the coroutine can start more than once.
-		if (!isSet && backGround.GetComponent<SpriteRenderer> ().sprite.name == "L12" && Input.touchCount == 1) {
+		// only with the menu closed; isGuoguan makes it fire once, however long the touch is held.
+		if (!isSet && !isGuoguan && backGround.GetComponent<SpriteRenderer> ().sprite.name == "L12" && Input.touchCount == 1) {
+			isGuoguan = true;
             if (ad.isInterstitialReady())
             {
                 ad.showInterstitial();
@@ -207,7 +208,7 @@ public class L12M : MonoBehaviour {
 			text.enabled = false;
 		} else {
 			yield return new WaitForSeconds (0.5f);
-			numpad.SetActive (false);
+			if (i == 0) numpad.SetActive (false);
 		}
 	}
 

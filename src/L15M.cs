@@ -118,7 +118,7 @@ public class L15M : MonoBehaviour
             else
             {
                 isSet = false;
-                key_Button.interactable = true;
+                key_Button.interactable = !isGuoguan;
                 iTween.MoveTo(menu, new Vector3(-width / 50, 0, 0), 1);
                 iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1);
                 admob.Admob.Instance().removeBanner();
@@ -141,7 +141,7 @@ public class L15M : MonoBehaviour
         else
         {
             isSet = false;
-            key_Button.interactable = true;
+            key_Button.interactable = !isGuoguan;
             iTween.MoveTo(menu, new Vector3(-width / 50, 0, 0), 1);
             iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1);
             admob.Admob.Instance().removeBanner();
@@ -239,7 +239,7 @@ public class L15M : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(.5f);
-            numpad.SetActive(false);
+            if (i == 0) numpad.SetActive(false);
         }
     }
 }

@@ -104,14 +104,15 @@ public class L20M : MonoBehaviour {
 		if(Input.GetKeyDown(KeyCode.Escape)){
 			if(!isSet){//菜单栏有没有弹出
 				isSet=true;
-				// The keypad toggle is locked while the menu is open and unlocked when it closes.
+				// The keypad toggle is locked while the menu is open and unlocked when it closes,
+				// unless the level is solved.
 				key_Button.interactable=false;
 				iTween.MoveTo(menu,new Vector3(0,0,0),1f);
 				iTween.RotateTo(set_button,new Vector3(0,0,90),1f);
 				admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
 			}else{
 				isSet=false;
-				key_Button.interactable=true;
+				key_Button.interactable=!isGuoguan;
 				iTween.MoveTo(menu,new Vector3(-width/50,0,0),1f);
 				iTween.RotateTo(set_button,new Vector3(0,0,-90),1f);
 				admob.Admob.Instance().removeBanner();
@@ -131,7 +132,7 @@ public class L20M : MonoBehaviour {
 			admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
 		}else{
 			isSet=false;
-			key_Button.interactable=true;
+			key_Button.interactable=!isGuoguan;
 			iTween.MoveTo(menu,new Vector3(-width/50,0,0),1f);
 			iTween.RotateTo(set_button,new Vector3(0,0,-90),1f);
 			admob.Admob.Instance().removeBanner();
@@ -212,7 +213,7 @@ public class L20M : MonoBehaviour {
 			text.enabled=false;
 		}else{
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if(i == 0) numpad.SetActive(false);
 		}
 	}
 }

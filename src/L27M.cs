@@ -132,7 +132,7 @@ public class L27M : MonoBehaviour {
 				admob.Admob.Instance().showBannerRelative (admob.AdSize.Banner,admob.AdPosition.TOP_CENTER,0);
 			}else{
 				isSet = false;
-				key_button.interactable = true;
+				key_button.interactable = !isGuoguan;
 				iTween.MoveTo(menu,new Vector3(-width/50,0,0), 1f);
 				iTween.RotateTo(set_button, new Vector3(0,0,-90), 1f);
 				admob.Admob.Instance().removeBanner();
@@ -153,7 +153,7 @@ public class L27M : MonoBehaviour {
 			admob.Admob.Instance().showBannerRelative (admob.AdSize.Banner,admob.AdPosition.TOP_CENTER,0);
 		}else{
 			isSet = false;
-			key_button.interactable = true;
+			key_button.interactable = !isGuoguan;
 			iTween.MoveTo(menu,new Vector3(-width/50,0,0), 1f);
 			iTween.RotateTo(set_button, new Vector3(0,0,-90), 1f);
 			admob.Admob.Instance().removeBanner();
@@ -230,7 +230,7 @@ public class L27M : MonoBehaviour {
 			text.enabled = false;
 		}else{
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if(i == 0) numpad.SetActive(false);
 		}
 	}
 }

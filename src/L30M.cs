@@ -115,7 +115,7 @@ public class L30M : MonoBehaviour {
 			}
 			else{
 				isSet=false;
-				key_button.interactable=true;
+				key_button.interactable=!isGuoguan;
 				iTween.MoveTo(menu,new Vector3(-width/50,0,0),1);
 				iTween.RotateTo(set_button,new Vector3(0,0,-90),1);
 				Admob.Instance().removeBanner();
@@ -150,7 +150,7 @@ public class L30M : MonoBehaviour {
 		}
 		else{
 			isSet=false;
-			key_button.interactable=true;
+			key_button.interactable=!isGuoguan;
 			iTween.MoveTo(menu,new Vector3(-width/50,0,0),1);
 			iTween.RotateTo(set_button,new Vector3(0,0,-90),1);
 			Admob.Instance().removeBanner();
@@ -220,7 +220,7 @@ public class L30M : MonoBehaviour {
 		}
 		else{
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if(i == 0) numpad.SetActive(false);
 		}
 	}
 }

@@ -94,7 +94,7 @@ public class L37M : MonoBehaviour
 			if (!isSet) {
 				isSet = true;
 				// The key button is locked while the menu is open and unlocked again when it
-				// closes.
+				// closes, unless the level is solved.
 				key_button.interactable = false;
 				iTween.MoveTo (menu, new Vector3(0.0f, 0.0f, 0.0f), 1.0f);
 				iTween.RotateTo (set_button, new Vector3(0.0f, 0.0f, 90.0f), 1.0f);
@@ -102,7 +102,7 @@ public class L37M : MonoBehaviour
 			}
 			else {
 				isSet = false;
-				key_button.interactable = true;
+				key_button.interactable = !isGuoguan;
 				iTween.MoveTo (menu, new Vector3(- width / 50.0f, 0.0f, 0.0f), 1.0f);
 				iTween.RotateTo (set_button, new Vector3(0.0f, 0.0f, -90.0f), 1.0f);
 				admob.Admob.Instance().removeBanner();
@@ -121,7 +121,7 @@ public class L37M : MonoBehaviour
 			admob.Admob.Instance().showBannerRelative (admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
 		} else {
 			isSet = false;
-			key_button.interactable = true;
+			key_button.interactable = !isGuoguan;
 			iTween.MoveTo (menu, new Vector3 (- width / 50.0f, 0.0f, 0.0f), 1.0f);
 			iTween.RotateTo (set_button, new Vector3(0.0f, 0.0f, -90.0f), 1.0f);
 			admob.Admob.Instance().removeBanner();
@@ -212,7 +212,7 @@ public class L37M : MonoBehaviour
 			text.enabled = false;
 		} else {
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive (false);
+			if(i == 0) numpad.SetActive (false);
 		}
 	}
 

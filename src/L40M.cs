@@ -134,7 +134,7 @@ public class L40M : MonoBehaviour
 			else
 			{
 				isSet = false;
-				key_button.interactable = true;
+				key_button.interactable = !isGuoguan;
 				iTween.MoveTo (menu, new Vector3 (-width / 50, 0, 0), 1);
 				iTween.RotateTo (set_button, new Vector3 (0, 0, -90), 1);
 				admob.Admob.Instance ().removeBanner ();
@@ -160,7 +160,7 @@ public class L40M : MonoBehaviour
 		else
 		{
 			isSet = false;
-			key_button.interactable = true;
+			key_button.interactable = !isGuoguan;
 			iTween.MoveTo (menu, new Vector3 (-width / 50, 0, 0), 1);
 			iTween.RotateTo (set_button, new Vector3 (0, 0, -90), 1);
 			admob.Admob.Instance ().removeBanner ();
@@ -269,7 +269,7 @@ public class L40M : MonoBehaviour
 		else
 		{
 			yield return new WaitForSeconds (0.5f);
-			numpad.SetActive (false);
+			if (i == 0) numpad.SetActive (false);
 		}
 	}
 }

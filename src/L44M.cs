@@ -83,6 +83,7 @@ public class L44M : MonoBehaviour {
                 }
                 // Setting this before the next frame keeps the save block from repeating.
                 isGuoguan = true; 
+                i = 0;
                 green.GetComponent<SpriteRenderer>().sortingOrder = 0;
             } else {
                 // Acceleration is in units of g, so beyond 2 needs a sharp shake rather than a
@@ -207,7 +208,7 @@ public class L44M : MonoBehaviour {
                 break;
             case 2:
                 yield return new WaitForSeconds(0.5f);
-                numpad.SetActive(false);
+                if (i == 0) numpad.SetActive(false);
                 break;
         }
     }

@@ -118,7 +118,7 @@ public class L47M : MonoBehaviour {
                 Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
             } else {
                 isSet = false;
-                key_button.interactable = true;
+                key_button.interactable = !isGuoguan;
                 iTween.MoveTo(menu, new Vector3(-width / 50f, 0, 0), 1);
                 iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1);
                 Admob.Instance().removeBanner();
@@ -136,7 +136,7 @@ public class L47M : MonoBehaviour {
             Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
         } else {
             isSet = false;
-            key_button.interactable = true;
+            key_button.interactable = !isGuoguan;
             iTween.MoveTo(menu, new Vector3(-width / 50f, 0, 0), 1);
             iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1);
             Admob.Instance().removeBanner();
@@ -227,7 +227,7 @@ public class L47M : MonoBehaviour {
                 break;
             case 2:
                 yield return new WaitForSeconds(0.5f);
-                numpad.SetActive(false);
+                if (i == 0) numpad.SetActive(false);
                 break;
         }
     }

@@ -123,7 +123,7 @@ public class L50M : MonoBehaviour
 				Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 			} else {
 				isSet = false;
-				key_button.interactable = true;
+				key_button.interactable = !isGuoguan;
 				iTween.MoveTo (menu, new Vector3 (-width/50, 0, 0), 1);
 				iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1);
 				Admob.Instance().removeBanner();
@@ -144,7 +144,7 @@ public class L50M : MonoBehaviour
 			Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 		} else {
 			isSet = false;
-			key_button.interactable = true;
+			key_button.interactable = !isGuoguan;
 			iTween.MoveTo (menu, new Vector3 (-width/50, 0, 0), 1);
 			iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1);
 			Admob.Instance().removeBanner();
@@ -238,7 +238,7 @@ public class L50M : MonoBehaviour
 			text.enabled = false;
 		} else {
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if(i == 0) numpad.SetActive(false);
 		}
 	}
 }

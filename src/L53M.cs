@@ -149,7 +149,7 @@ public class L53M : MonoBehaviour
 			else
 			{
 				isSet=false;
-				key_button.interactable=true;
+				key_button.interactable=!isGuoguan;
 				iTween.MoveTo(menu,new Vector3(-width/50,0,0),1f);
 				iTween.RotateTo(set_button,new Vector3(0f,0f,-90f),1);
 				admob.Admob.Instance().removeBanner();
@@ -171,7 +171,7 @@ public class L53M : MonoBehaviour
 		else
 		{
 			isSet=false;
-			key_button.interactable=true;
+			key_button.interactable=!isGuoguan;
 			iTween.MoveTo(menu,new Vector3(-width/50,0,0),1f);
 			iTween.RotateTo(set_button,new Vector3(0f,0f,-90f),1);
 			admob.Admob.Instance().removeBanner();
@@ -258,7 +258,7 @@ public class L53M : MonoBehaviour
 				break;
 			case 2:
 				yield return new WaitForSeconds(0.5f);
-				numpad.SetActive(false);
+				if(i == 0) numpad.SetActive(false);
 				break;
 		}
 	}

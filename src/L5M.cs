@@ -103,7 +103,7 @@ public class L5M : MonoBehaviour
 			else
 			{
 				isSet = false;
-				key_Button.interactable = true;
+				key_Button.interactable = !isGuoguan;
 				iTween.MoveTo(menu, new Vector3(-width * 0.02f, 0, 0), 1.0f);
 				iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
 				admob.Admob.Instance().removeBanner();
@@ -126,7 +126,7 @@ public class L5M : MonoBehaviour
 		else
 		{
 			isSet = false;
-			key_Button.interactable = true;
+			key_Button.interactable = !isGuoguan;
 			iTween.MoveTo(menu, new Vector3(-width*0.02f, 0, 0), 1.0f);
 			iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
 			admob.Admob.Instance().removeBanner();
@@ -227,6 +227,6 @@ public class L5M : MonoBehaviour
 			yield break;
 		}
 		yield return new WaitForSeconds(0.5f);
-		numpad.SetActive(false);
+		if(i == 0) numpad.SetActive(false);
 	}
 }

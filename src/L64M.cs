@@ -108,7 +108,7 @@ public class L64M : MonoBehaviour {
 			}
 			else {
 				isSet = false;
-				key_button.interactable = true;
+				key_button.interactable = !isGuoguan;
 				iTween.MoveTo(menu, new Vector3(-width/50f, 0, 0), 1f);
 				iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1f);
 				Admob.Instance().removeBanner();
@@ -129,7 +129,7 @@ public class L64M : MonoBehaviour {
 		}
 		else {
 			isSet = false;
-			key_button.interactable = true;
+			key_button.interactable = !isGuoguan;
 			iTween.MoveTo(menu, new Vector3(-width/50f, 0, 0), 1f);
 			iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1f);
 			Admob.Instance().removeBanner();
@@ -226,7 +226,7 @@ public class L64M : MonoBehaviour {
 			}
 			default:{
 				yield return new WaitForSeconds(0.5f);
-				numpad.SetActive(false);
+				if(i == 0) numpad.SetActive(false);
 				break;
 			}
 		}

@@ -102,15 +102,15 @@ public class L67M : MonoBehaviour {
 		if (Input.GetKeyDown (KeyCode.Escape)) {
 			if (!isSet) {
 				isSet = true;
-				// The key button is locked while the menu is open and unlocked on close; setButton
-				// must do the same.
+				// The key button is locked while the menu is open and unlocked on close unless
+				// the level is solved; setButton must do the same.
 				key_button.interactable = false;
 				iTween.MoveTo (menu, new Vector3 (0, 0, 0), 1);
 				iTween.RotateTo (set_button, new Vector3 (0, 0, 90), 1);
 				admob.Admob.Instance ().showBannerRelative (admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
 			} else {
 				isSet = false;
-				key_button.interactable = true;
+				key_button.interactable = !isGuoguan;
 				iTween.MoveTo (menu, new Vector3 (-width / 50, 0, 0), 1);
 				iTween.RotateTo (set_button, new Vector3 (0, 0, -90), 1);
 				admob.Admob.Instance ().removeBanner ();
@@ -134,7 +134,7 @@ public class L67M : MonoBehaviour {
 			admob.Admob.Instance ().showBannerRelative (admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
 		} else {
 			isSet = false;
-			key_button.interactable = true;
+			key_button.interactable = !isGuoguan;
 			iTween.MoveTo (menu, new Vector3 (-width / 50, 0, 0), 1);
 			iTween.RotateTo (set_button, new Vector3 (0, 0, -90), 1);
 			admob.Admob.Instance ().removeBanner ();
@@ -239,7 +239,7 @@ public class L67M : MonoBehaviour {
 			text.enabled = false;
 		} else {
 			yield return new WaitForSeconds (0.5f);
-			numpad.SetActive (false);
+			if (i == 0) numpad.SetActive (false);
 		}
 	}
 }

@@ -162,7 +162,7 @@ public class L70M : MonoBehaviour
 			else
 			{
 				isSet = false;
-				key_button.interactable = true;
+				key_button.interactable = !isGuoguan;
                 iTween.MoveTo(menu, new Vector3(-width / 50.0f, 0.0f, 0.0f), 1.0f);
 				iTween.RotateTo(set_button, new Vector3(0.0f, 0.0f, -90.0f), 1.0f);
 				Admob.Instance().removeBanner();
@@ -186,7 +186,7 @@ public class L70M : MonoBehaviour
 		else
 		{
 			isSet = false;
-			key_button.interactable = true;
+			key_button.interactable = !isGuoguan;
 			iTween.MoveTo(menu, new Vector3(-width/50.0f,0.0f,0.0f), 1.0f);
 			iTween.RotateTo(set_button, new Vector3(0.0f, 0.0f, -90.0f), 1.0f);
 			Admob.Instance().removeBanner();
@@ -284,7 +284,7 @@ public class L70M : MonoBehaviour
 		else
 		{
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if (i == 0) numpad.SetActive(false);
 		}
 	}
 

@@ -110,6 +110,7 @@ public class L73M : MonoBehaviour
             }
 
             isGuoguan = true;
+            i = 0;
 
             // This moves each door 3 units past its closed spot, which is fully open. The later
             // collider enable lets the green button receive touches.
@@ -312,7 +313,7 @@ public class L73M : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(0.5f);
-            numpad.SetActive(false);
+            if(i == 0) numpad.SetActive(false);
         }
     }
 }

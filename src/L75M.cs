@@ -120,7 +120,7 @@ public class L75M : MonoBehaviour
             else
             {
                 isSet = false;
-                key_button.interactable = true;
+                key_button.interactable = !isGuoguan;
                 iTween.MoveTo(menu, new Vector3(-(width / 50.0f), 0, 0), 1.0f);// 菜单消失
                 iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
                 Admob.Instance().removeBanner();
@@ -144,7 +144,7 @@ public class L75M : MonoBehaviour
         else
         {
             isSet = false;
-            key_button.interactable = true;
+            key_button.interactable = !isGuoguan;
             iTween.MoveTo(menu, new Vector3(-(width / 50.0f), 0, 0), 1.0f); //菜单消失
             iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
             Admob.Instance().removeBanner();
@@ -227,7 +227,7 @@ public class L75M : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(0.5f);
-            numpad.SetActive(false);
+            if (i == 0) numpad.SetActive(false);
         }
     }
 }

@@ -113,7 +113,7 @@ public class L77M : MonoBehaviour
             else
             {
                 isSet = false;
-                key_button.interactable = true;
+                key_button.interactable = !isGuoguan;
                 iTween.MoveTo(menu, new Vector3(-(width / 50.0f), 0, 0), 1.0f);// 菜单消失
                 iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
                 Admob.Instance().removeBanner();
@@ -137,7 +137,7 @@ public class L77M : MonoBehaviour
         else
         {
             isSet = false;
-            key_button.interactable = true;
+            key_button.interactable = !isGuoguan;
             iTween.MoveTo(menu, new Vector3(-(width / 50.0f), 0, 0), 1.0f); //菜单消失
             iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
             Admob.Instance().removeBanner();
@@ -218,7 +218,7 @@ public class L77M : MonoBehaviour
         else
         {
             yield return new WaitForSeconds(0.5f);
-            numpad.SetActive(false);
+            if (i == 0) numpad.SetActive(false);
         }
     }
 }

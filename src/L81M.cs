@@ -86,6 +86,7 @@ public class L81M : MonoBehaviour {
                 PlayerPrefs.SetInt("Level_" + (level + 2), 1);
             }
             isGuoguan = true;
+            state = 0;
             power.SetActive(true);
             green.GetComponent<SpriteRenderer>().sortingOrder = 1;
         } else {
@@ -229,7 +230,7 @@ public class L81M : MonoBehaviour {
             break;
             case 2:
             yield return new WaitForSeconds(0.5f);
-            numpad.SetActive(false);
+            if (state == 0) numpad.SetActive(false);
             break;
         }
     }

@@ -109,7 +109,7 @@ public class L86M : MonoBehaviour {
 				admob.Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
 			}else{
 				isSet=false;
-				key_button.interactable=true;
+				key_button.interactable=!isGuoguan;
 				iTween.MoveTo(menu,new Vector3(-width/50,0,0),1);
 				iTween.RotateTo(set_button,new Vector3(0,0,-90),1);
 				admob.Admob.Instance().removeBanner();
@@ -128,7 +128,7 @@ public class L86M : MonoBehaviour {
 			admob.Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
 		}else{
 			isSet=false;
-			key_button.interactable=true;
+			key_button.interactable=!isGuoguan;
 			iTween.MoveTo(menu,new Vector3(-width/50,0,0),1);
 			iTween.RotateTo(set_button,new Vector3(0,0,-90),1);
 			admob.Admob.Instance().removeBanner();
@@ -210,7 +210,7 @@ public class L86M : MonoBehaviour {
 			text.enabled=false;
 		}else{
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if(i == 0) numpad.SetActive(false);
 		}
 	}
 }

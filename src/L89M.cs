@@ -104,6 +104,7 @@ public class L89M : MonoBehaviour {
 
                     // Set at once so the sound and the saving run only on this frame.
                     isGuoguan = true;
+                    i = 0;
                     // The green exit becomes tappable only after the code is solved.
                     green.GetComponent<CircleCollider2D>().enabled = true;
                     // Sorting order is changed together with enabling the collider, so the exit's
@@ -261,7 +262,7 @@ public class L89M : MonoBehaviour {
         else
         {
             yield return new WaitForSeconds(0.5f);
-            numpad.SetActive(false);
+            if (i == 0) numpad.SetActive(false);
         }
     }
 }

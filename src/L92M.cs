@@ -104,6 +104,7 @@ public class L92M : MonoBehaviour {
                     PlayerPrefs.SetInt ("Level_" + (level + 2), 1);
                 }
                 isGuoguan = true;
+                i = 0;
                 power.SetActive (true);
                 green.GetComponent <SpriteRenderer> ().sortingOrder = 0;
             }
@@ -229,7 +230,7 @@ public class L92M : MonoBehaviour {
 			text.enabled = false;
 		} else {
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if (i == 0) numpad.SetActive(false);
 		}
     }
 }

@@ -83,6 +83,7 @@ public class L94M : MonoBehaviour {
                     PlayerPrefs.SetInt ("Level_" + (level + 2), 1);
                 }
                 isGuoguan = true;
+                i = 0;
                 power.SetActive (true);
             }
         }
@@ -189,7 +190,7 @@ public class L94M : MonoBehaviour {
 			text.enabled = false;
 		} else {
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if (i == 0) numpad.SetActive(false);
 		}
     }
 }

@@ -96,6 +96,7 @@ public class L97M : MonoBehaviour {
 			// Setting isGuoguan here keeps this branch from running again, since it is checked
 			// before the keyboard state.
 			isGuoguan = true;
+			i = 0;
 			power.SetActive (true);
 		}
 
@@ -221,7 +222,7 @@ public class L97M : MonoBehaviour {
 			text.enabled = false;
 		} else {
 			yield return new WaitForSeconds (0.5f);
-			numpad.SetActive (false);
+			if (i == 0) numpad.SetActive (false);
 		}
 	}
 }

@@ -118,6 +118,7 @@ public class L84M : MonoBehaviour {
 			// Set in the same frame as the win so this branch runs once. The numbers object is
 			// destroyed right after, and later frames never read it.
 			isGuoguan = true;
+			i = 0;
 			//数字文件消灭
 			Destroy(numbers);
 			//充电动画打开
@@ -277,7 +278,7 @@ public class L84M : MonoBehaviour {
 		//键盘消失
 		case 2:
 			yield return new WaitForSeconds(0.5f);
-			numpad.SetActive(false);
+			if(i == 0) numpad.SetActive(false);
 			break;
 		}
 	}
