@@ -132,7 +132,6 @@ public class L55M : MonoBehaviour {
 			// loading it.
 			if(levelData.levelState[level]==0){
 				text.enabled=true;
-				text.text=Screen.width.ToString();
 				StartCoroutine(wait2(1));
 			}else{
 				iTween.MoveTo(transition,new Vector3(0,0,0),1);

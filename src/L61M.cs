@@ -155,7 +155,6 @@ public class L61M : MonoBehaviour {
 				// shown for 1 second.
 				if (levelData.levelState [level] == 0) {
 					text.enabled = true;
-					text.text = (Screen.width).ToString();
 					StartCoroutine (wait2 ());
 				} else {
 					iTween.MoveTo (transition, new Vector3 (0, 0, 0), 1f);

@@ -163,7 +163,6 @@ public class L65M : MonoBehaviour
 			// solved.
 			if (levelData.levelState [level] == 0) {
 				text.enabled = true;
-				text.text = Screen.width.ToString ();
 				StartCoroutine (wait2 ());
 			} else {
 				iTween.MoveTo (transition, new Vector3 (0, 0, 0), 1);//轉場

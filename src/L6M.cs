@@ -160,7 +160,6 @@ public class L6M : MonoBehaviour {
 			// A next level still at 0 is locked: show the text for one second and stay.
 			if (levelData.levelState [level] == 0) {
 				text.enabled = true;
-				text.text = Screen.width.ToString ();
 				StartCoroutine(wait2 ());
 			} else {
 				iTween.MoveTo(transition,new Vector3(0,0,0),1);

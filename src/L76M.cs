@@ -184,7 +184,6 @@ public class L76M : MonoBehaviour
             case 2: if (levelData.levelState[level] == 0)
                 {
                     text.enabled = true;
-                    text.text = Screen.width.ToString();
                     StartCoroutine(wait2());
                 }
                 else

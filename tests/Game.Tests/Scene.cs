@@ -132,9 +132,11 @@ static class Scene
 		Host.Run(1.1f);
 		Assert.Equal("level_" + n, Host.lastLoadedLevel);
 		var notice = Field<Text>(script, "text");
+		notice.text = "locked";
 		Call(script, "menuButton", 2);
 		Host.Step();
 		Assert.True(notice.enabled, manager.Name);
+		Assert.Equal("locked", notice.text);
 		Host.Run(1.1f);
 		Assert.False(notice.enabled, manager.Name);
 		Assert.Equal("level_" + n, Host.lastLoadedLevel);
