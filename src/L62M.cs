@@ -62,8 +62,8 @@ public class L62M : MonoBehaviour {
 	}
 
 	void Update () {
-		// An open menu freezes touch handling and solve detection.
-		if(isSet)
+		// An open menu freezes touch handling and solve detection until Escape closes it.
+		if(isSet && !Input.GetKeyDown(KeyCode.Escape))
 			return;
 		if(isGuoguan) {
 			if(Input.touchCount == 1) 

@@ -70,7 +70,7 @@ public class L63M : MonoBehaviour {
 	}
 
 	void Update () {
-		if(isSet)
+		if(isSet && !Input.GetKeyDown(KeyCode.Escape))
 			return;
 		// No interstitial is shown here, unlike the other two levels.
 		if(isGuoguan) {

@@ -53,7 +53,7 @@ public class L64M : MonoBehaviour {
 	}
 
 	void Update () {
-		if(isSet)
+		if(isSet && !Input.GetKeyDown(KeyCode.Escape))
 			return;
 		if(isGuoguan) {
 			if(Input.touchCount == 1) 

@@ -75,9 +75,9 @@ public class L88M : MonoBehaviour {
 
     private void Update()
     {
-        // While the menu is open, all stage input is skipped. The Escape check sits inside the
-        // else branch, so only setButton can close the menu.
-        if (isSet)
+        // While the menu is open, all stage input is skipped; a frame with Escape goes on to the
+        // Escape check inside the else branch, which closes the menu.
+        if (isSet && !Input.GetKeyDown(KeyCode.Escape))
         { }
         else
         {
@@ -145,15 +145,15 @@ public class L88M : MonoBehaviour {
                         //没拖动
                         if (!isLock)
                         {
-                            // The first piece under the finger is taken. The return skips moving
-                            // it on the frame it is picked up.
+                            // The first piece under the finger is taken, and the checks below run
+                            // on the same frame, so a one-frame tap releases it again.
                             for (byte i = 0; i < 6; i++)
                             {
                                 if (fish[i].GetComponent<PolygonCollider2D>() == Physics2D.OverlapPoint(touchPos))
                                 {
                                     flag = i;
                                     isLock = true;
-                                    return;
+                                    break;
                                 }
                             }
                         }
@@ -168,8 +168,7 @@ public class L88M : MonoBehaviour {
                         //拖动结束
                         if (Input.GetTouch(0).phase == TouchPhase.Ended)
                         {
-                            // Lifting the finger releases the piece. A tap that lasts a single
-                            // frame returns above, so the lock stays set until a later touch ends.
+                            // Lifting the finger releases the piece.
                             isLock = false;
                         }
                     }

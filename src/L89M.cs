@@ -63,9 +63,9 @@ public class L89M : MonoBehaviour {
 
     private void Update()
     {
-        // While the menu is open, stage input is skipped, and the Escape check inside the else
-        // branch is skipped too.
-        if (isSet)
+        // While the menu is open, stage input is skipped; a frame with Escape goes on to the
+        // Escape check inside the else branch, which closes the menu.
+        if (isSet && !Input.GetKeyDown(KeyCode.Escape))
         { }
         else
         {

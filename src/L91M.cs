@@ -129,9 +129,9 @@ public class L91M : MonoBehaviour {
 							if(letters[i].GetComponent<CircleCollider2D>() == Physics2D.OverlapPoint(touchPos)){
 								flag = i;
 								isLock = true;
-								// Returning here means the tile moves to the finger starting on
-								// the next frame.
-								return;
+								// The checks below run on this frame too, so a touch that ends
+								// as it grabs releases the tile.
+								break;
 							}
 						}
 					}
@@ -140,7 +140,7 @@ public class L91M : MonoBehaviour {
 					}
 					// Dragging stops only when the touch ends, so a fast drag stays on the locked
 					// tile.
-					if(Input.GetTouch(0).phase == TouchPhase.Ended){
+					if(Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled){
 						isLock = false;
 					}
 				}

@@ -356,7 +356,7 @@ public class L93M : MonoBehaviour {
 
     void Update() {
         // main menu & level passed status checker.
-        if (isSet) {
+        if (isSet && !Input.GetKeyDown(KeyCode.Escape)) {
             return;
         }
         if (isGuoguan) {

@@ -43,7 +43,7 @@ public class L94M : MonoBehaviour {
     }
 
     void Update() {
-        if (isSet) {
+        if (isSet && !Input.GetKeyDown(KeyCode.Escape)) {
             return;
         }
         if (isGuoguan) {

@@ -116,7 +116,7 @@ public class L9M : MonoBehaviour
 				touchPos=new Vector2(wp.x,wp.y);
 				// A touch that starts on a hand locks that hand until the touch ends. The return
 				// skips the rest of the frame, so the grab is not also read as a tap.
-				if(!isLock)
+				if(!isLock && Input.GetTouch(0).phase==TouchPhase.Began)
 				{
 					if(hands[0].GetComponent<BoxCollider2D>()==Physics2D.OverlapPoint(touchPos)) {
 						flagH=0;isLock=true;
