@@ -148,7 +148,7 @@ public class L48M : MonoBehaviour
 				green.GetComponent<SpriteRenderer> ().sortingOrder = 0;
 			} else {
 				// count stays at 2 until the pair is resolved, and clipButton ignores taps while
-				// it is 2. A mismatch flips both cards back after 0.3 s.
+				// it is 2 or more. A mismatch flips both cards back after 0.3 s.
 				if(count == 2) {
 					if(compare[0] == compare[1]) {
 						clips [compare [2]].transform.Find("Image").GetComponent<Image> ().enabled = true;
@@ -156,8 +156,9 @@ public class L48M : MonoBehaviour
 						right++;
 						count = 0;
 					} else {
-						// Update runs again every frame while count is still 2, so a new wait2
-						// starts on each of those frames until the first one resets count.
+						// count 3 keeps this branch and clipButton shut until wait2 turns the
+						// pair back and resets it, so one wait2 runs for each mismatch.
+						count = 3;
 						StartCoroutine (wait2 (2));
 					}
 				}

@@ -149,9 +149,14 @@ public class Levels43To52Tests
 		while (face(other).sprite == face(0).sprite) other++;
 		m.clipButton(1);
 		m.clipButton(other + 1);
-		Host.Run(0.4f);
-		Assert.False(face(0).enabled);
+		while (face(0).enabled) Host.Step();
 		Assert.False(face(other).enabled);
+		m.clipButton(1);
+		Host.Run(0.4f);
+		Assert.True(face(0).enabled);
+		for (int i = 1; i < 24; i++)
+			if (face(i).sprite == face(0).sprite) m.clipButton(i + 1);
+		Host.Step();
 		foreach (var sprite in faces)
 		{
 			for (int i = 0; i < 24; i++)
