@@ -48,8 +48,10 @@ public class L1M : MonoBehaviour
 		// The half-second wait lets the six show before the win sound plays and the die is locked.
 		yield return new WaitForSeconds (0.5f);  
 		GetComponent<AudioSource>().Play();  
-		// The die is disabled so no more rolls can change the result after a win.
+		// The die is disabled so no more rolls can change the result after a win, and the six is
+		// set again in case a finger still on the die reset it during the wait.
 		saizi.GetComponent<BoxCollider2D>().enabled = false;   
+		anim.SetInteger("num", 6);
 		if(levelData.levelState[level - 1] != 2)
 		{
 		   levelData.levelState[level - 1] = 2;
