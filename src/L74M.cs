@@ -86,9 +86,9 @@ public class L74M : MonoBehaviour
         else
         {
             // Once check() passes, alpha grows by one 8-bit step each frame, taking about 255
-            // frames to go from 0 to 1. Only an exact 1 clears the stage, so this depends on
-            // Color32 clamping at 255.
-            if(green.GetComponent<SpriteRenderer>().color.a == 1)
+            // frames to go from 0 to 1. Reaching 1 or stepping past it clears the stage, as the
+            // float sum need not land on 1 exactly.
+            if(green.GetComponent<SpriteRenderer>().color.a >= 1)
             {
                 GetComponent<AudioSource>().clip = ac[2];
                 GetComponent<AudioSource>().Play();
