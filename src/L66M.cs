@@ -142,7 +142,8 @@ public class L66M : MonoBehaviour
 				}
 			}
 			//隱形物體的壓克力板隨著時間經過，自動逐漸變透明
-			green.GetComponent<SpriteRenderer> ().color -= new Color32 (0, 0, 0, 1);
+			if (green.GetComponent<SpriteRenderer> ().color.a > 0)
+				green.GetComponent<SpriteRenderer> ().color -= new Color32 (0, 0, 0, 1);
 		}
 		//android離開鍵設定
 		if (Input.GetKeyDown (KeyCode.Escape)) {
