@@ -51,10 +51,12 @@ public class L11_power : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Any exit resets state, but the slots stay filled, so the next Update sets state back to 1.
+	/// Any exit resets state and empties the slot of what left, so that ray must enter again.
 	/// </summary>
 	void OnTriggerExit2D(Collider2D other)
 	{
 		state=0;
+		for(byte i=0;i<others.Length;i++)
+			if(others[i]==other.gameObject) others[i]=null;
 	}
 }

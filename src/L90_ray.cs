@@ -50,8 +50,10 @@ public class L90_ray : MonoBehaviour {
 
     void OnTriggerExit2D(Collider2D other)
     {
-        // Leaving any trigger clears the state, but the stored slots are kept.
+        // Leaving any trigger clears the state, and the slot of what left, so it must come back.
         state = 0;
+        for (byte i = 0; i < others.Length; i++)
+            if (others[i] == other.gameObject) others[i] = null;
     }
 
     public byte State

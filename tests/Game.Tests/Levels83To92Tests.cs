@@ -181,12 +181,22 @@ public class Levels83To92Tests
 		m.power.SetActive(false);
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		for (int i = 1; i < 5; i++)
+		// A mirror held until its beam points at ray0's centre, then let go.
+		void Aim(int i)
 		{
-			Assert.Equal(0, levelData.levelState[89]);
-			Scene.Hold(m.point[i].transform.position, 120);
+			Vector3 at = m.point[i].transform.position;
+			double aim = System.Math.Atan2(at.x, 3 - at.y) * 180 / System.Math.PI;
+			Host.Touch(Host.ScreenPoint(at));
+			for (int k = 0; k < 120 && System.Math.Abs(((aim - m.ray[i].transform.eulerAngles.z) % 360 + 540) % 360 - 180) > 3; k++) Host.Step();
+			Host.Release();
+			Host.Step();
+			Host.Step();
 		}
-		Host.Step();
+		// The first beam swept across ray0 and on does not count while the other three rest on it.
+		Scene.Hold(m.point[1].transform.position, 120);
+		for (int i = 2; i < 5; i++) Aim(i);
+		Assert.Equal(0, levelData.levelState[89]);
+		Aim(1);
 		Scene.Solved(90);
 		Assert.True(m.power.activeSelf);
 		Scene.LeaveByGreen(m.green, 90);
