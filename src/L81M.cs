@@ -106,11 +106,11 @@ public class L81M : MonoBehaviour {
                         }
                     }
                 }
-                // Once an item is at -1.6 or lower it only follows a touch above that line, so it
-                // cannot be dragged further down.
+                // Once the held item is at -1.6 or lower it only follows a touch above that line,
+                // so it cannot be dragged further down.
                 if (isLock && wdj[flag].transform.position.y > -1.6) {
                     wdj[flag].transform.position = new Vector3(wdj[flag].transform.position.x, touchPos.y, 0);
-                } else if (wdj[flag].transform.position.y <= -1.6 && touchPos.y > -1.6) {
+                } else if (isLock && wdj[flag].transform.position.y <= -1.6 && touchPos.y > -1.6) {
                     wdj[flag].transform.position = new Vector3(wdj[flag].transform.position.x, touchPos.y, 0);
                 }
                 if (Input.GetTouch(0).phase == TouchPhase.Ended) {

@@ -206,6 +206,11 @@ public class Levels73To82Tests
 		m.power.SetActive(false);
 		Host.Step();
 		string reading(int i) => m.wdj[i].GetComponentInChildren<TextMesh>().text.Split(' ')[0];
+		// One dragged down to the bottom line stays there when the finger then taps empty space.
+		Scene.Drag(m.wdj[0].transform.position, new Vector3(-2.4f, -2, 0));
+		float low = m.wdj[0].transform.position.y;
+		Scene.Tap(new Vector3(3.5f, 0, 0));
+		Assert.Equal(low, m.wdj[0].transform.position.y);
 		var code = "";
 		for (int i = 0; i < 4; i++)
 		{
