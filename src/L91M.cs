@@ -52,15 +52,15 @@ public class L91M : MonoBehaviour {
 		menu.transform.position = new Vector3(-width / 50f, 0, 0);
 		UIbar.GetComponent<RectTransform>().sizeDelta = new Vector2(width-30,14);
 
-		// Twenty random swaps with tile 0 shuffle the sprites only; each tile keeps its own script
-		// and slot name.
+		// Twenty random swaps with tile 0 shuffle where the tiles lie; each tile keeps its letter,
+		// its script and its slot name.
 		for(byte i = 0; i < 20; i++){
 			// Random.Range with int bounds excludes the upper one, so num is 0 to 4 and letters
 			// needs at least five entries.
 			byte num = (byte)Random.Range(0, 5);
-			sprite = letters[0].GetComponent<SpriteRenderer>().sprite;
-			letters[0].GetComponent<SpriteRenderer>().sprite = letters[num].GetComponent<SpriteRenderer>().sprite;
-			letters[num].GetComponent<SpriteRenderer>().sprite = sprite;
+			Vector3 place = letters[0].transform.position;
+			letters[0].transform.position = letters[num].transform.position;
+			letters[num].transform.position = place;
 		}
 
 		admob.Admob.Instance().initAdmob("ca-app-pub-0000000000000000/0000000000", "ca-app-pub-0000000000000000/1111111111");

@@ -209,9 +209,13 @@ public class Levels83To92Tests
 		var m = Scene.Build<L91M>();
 		m.letters = Scene.Pieces(typeof(CircleCollider2D), typeof(L91_1), typeof(L91_2), typeof(L91_3), typeof(L91_4), typeof(L91_5));
 		m.circles = Scene.Bases(5);
+		for (int i = 0; i < 5; i++) m.letters[i].GetComponent<SpriteRenderer>().sprite = new Sprite { name = "letter" + i };
 		m.green.transform.position = new Vector3(0, -5, 0);
 		Host.Step();
-		Scene.Place(91, m.letters, "z1", "z2", "z3", "z4", "z5");
+		// Each tile is placed by the letter it shows.
+		var shown = new GameObject[5];
+		for (int i = 0; i < 5; i++) shown[i] = System.Array.Find(m.letters, l => l.GetComponent<SpriteRenderer>().sprite.name == "letter" + i);
+		Scene.Place(91, shown, "z1", "z2", "z3", "z4", "z5");
 		Host.Run(1.1f);
 		Scene.Solved(91);
 		Scene.LeaveByGreen(m.green, 91);
