@@ -315,9 +315,10 @@ public class menuControl : MonoBehaviour
 						{
 							buttons[i].GetComponentInChildren<Text>().text = "0"+(i+1);
 						}
-						// State 1 shows sprite0 with red text. Any other state shows sprite1 with
-						// green text.
-						if(levelData.levelState[i] == 1)
+						// States 0 and 1 show sprite0 with red text, and 0 cannot be pressed. State 2
+						// shows sprite1 with green text.
+						buttons[i].interactable = levelData.levelState[i] != 0;
+						if(levelData.levelState[i] < 2)
 						{
                             buttons[i].image.sprite = sprite0;
 							buttons[i].GetComponentInChildren<Text>().color = new Color(255,0,0);

@@ -4,15 +4,15 @@ using Xunit;
 public class LevelDataTests
 {
 	[Fact]
-	public void FreshInstallOpensEveryLevelAndLaterStartsLoadWhatWasSaved()
+	public void FreshInstallOpensLevelOneAloneAndLaterStartsLoadWhatWasSaved()
 	{
 		Scene.Reset();
 		Scene.Object("data").AddComponent<levelData>();
 		Host.Step();
 		for (int i = 1; i <= 101; i++)
 		{
-			Assert.Equal(1, PlayerPrefs.GetInt("Level_" + i));
-			Assert.Equal(1, levelData.levelState[i - 1]);
+			Assert.Equal(i == 1 ? 1 : 0, PlayerPrefs.GetInt("Level_" + i));
+			Assert.Equal(i == 1 ? 1 : 0, levelData.levelState[i - 1]);
 		}
 
 		PlayerPrefs.SetInt("Level_5", 2);
@@ -22,7 +22,7 @@ public class LevelDataTests
 		Scene.Object("data").AddComponent<levelData>();
 		Host.Step();
 		Assert.Equal(2, levelData.levelState[4]);
-		Assert.Equal(1, levelData.levelState[100]);
+		Assert.Equal(0, levelData.levelState[100]);
 		Assert.Empty(Host.errors);
 	}
 }
