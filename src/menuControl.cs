@@ -132,9 +132,9 @@ public class menuControl : MonoBehaviour
                     }
                 }
             }
-            if (isLock)
+            if (isLock && Input.touchCount == 1)
             {
-                if (Input.GetTouch(0).phase == TouchPhase.Ended)
+                if (Input.GetTouch(0).phase == TouchPhase.Ended || Input.GetTouch(0).phase == TouchPhase.Canceled)
                 {
                     // Release speed is the page offset divided by the touch time. Dragging to x =
                     // 1 in 0.1 s gives 10, which is over 8, so it counts as a flick. A slower
@@ -271,7 +271,7 @@ public class menuControl : MonoBehaviour
 			iTween.MoveTo(levels, new Vector3(-width*0.005f-5, 0, 0),0.2f);
 			break;
 		case 4:
-			
+			screenState = 1;
 			iTween.MoveTo(exit,new Vector3(0, 0, 0), 0.2f);
 			break;
 		case 5:
@@ -279,7 +279,7 @@ public class menuControl : MonoBehaviour
 			Application.Quit();
 			break;
 		case 6:
-			
+			screenState = 0;
 			iTween.MoveTo(exit,new Vector3(0, height* 0.01f+2, 0), 0.2f);
 			break;
 		}
