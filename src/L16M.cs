@@ -135,8 +135,8 @@ public class L16M : MonoBehaviour {
 				touchPos=new Vector2(wp.x,wp.y);
 				
 				for(byte i=1;i<4;i++){
-					//经过点
-					if(marks[i].GetComponent<CircleCollider2D>() == Physics2D.OverlapPoint(touchPos) && circles[i].activeSelf){
+					//经过点 (only the mark after the previous one, so a mark passed again starts no line)
+					if(marks[i].GetComponent<CircleCollider2D>() == Physics2D.OverlapPoint(touchPos) && circles[i].activeSelf && name1 == marks[i-1].gameObject.name){
 						iTween.ScaleTo(circles[i], new Vector3(0.4f,0.45f,1), 0.5f);
 						if(i<3)	circles[i+1].SetActive(true);
 						// name1 holds the previous mark, so drawLine joins consecutive marks.

@@ -62,7 +62,7 @@ public class L17M : MonoBehaviour {
 					StartCoroutine(wait(2));
 				}
 			} 
-		}else if(pendulum.GetComponent<L17_pendulum>().State==6){
+		}else if(pendulum.GetComponent<L17_pendulum>().State>=6){
 			transform.GetComponent<AudioSource>().clip = ac[2];
 			transform.GetComponent<AudioSource>().Play();
 			// levelData is indexed from 0 and the keys count from 1. This unlocks levels 18 and 19

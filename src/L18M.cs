@@ -96,7 +96,9 @@ public class L18M : MonoBehaviour {
 			greenSlide.GetComponentInChildren<Slider>().enabled = false;
 			blueSlide.GetComponentInChildren<Slider>().enabled = false;
 			green.GetComponent<SpriteRenderer>().sortingOrder=0;
-		}else{
+		}
+		// Shown on every frame the menu is closed, the solving one too, so the last value shows.
+		if(!isSet){
 			// Each slider step adds 8 to its channel, so the target 6/16/25 gives the colour (48,
 			// 128, 200). A value above 31 would overflow the byte cast.
 			backGround.GetComponent<SpriteRenderer>().color = new Color32((byte)(redSlide.GetComponent<Slider>().value*8),(byte)(greenSlide.GetComponent<Slider>().value*8),(byte)(blueSlide.GetComponent<Slider>().value*8),(byte)255);

@@ -110,9 +110,10 @@ public class L21M : MonoBehaviour {
 						mark=2;
 						button.GetComponent<SpriteRenderer>().color=new Color32(200,200,200,255);
 					}
-					// Any drag cancels the press, so only a touch that ends without moving counts
-					// as a button press.
-					if(Input.GetTouch(0).phase==TouchPhase.Moved){
+					// Any drag off the gear cancels the press, so only a touch that ends without
+					// moving counts as a button press; a drag over the gear keeps it turning and its
+					// sound playing.
+					if(Input.GetTouch(0).phase==TouchPhase.Moved && gear.GetComponent<CircleCollider2D>()!=Physics2D.OverlapPoint(touchPos)){
 						if(mark==1){
 							transform.GetComponent<AudioSource>().Stop();
 							transform.GetComponent<AudioSource>().loop=false;
