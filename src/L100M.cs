@@ -209,7 +209,7 @@ public class L100M : MonoBehaviour {
 		case 3 : Application.LoadLevel("menu");
 			break;
 		case 4 : yield return new WaitForSeconds(7f);
-			admob.Admob.Instance().removeBanner();
+			if(!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 	}

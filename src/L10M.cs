@@ -284,7 +284,7 @@ public class L10M : MonoBehaviour
 				break;
 			case 4:
 				yield return new WaitForSeconds (7f);  
-				Admob.Instance().removeBanner();
+				if(!isSet) Admob.Instance().removeBanner();
 				break;
 		}
 	}

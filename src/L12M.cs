@@ -194,7 +194,7 @@ public class L12M : MonoBehaviour {
 			break;
         case 4:
                 yield return new WaitForSeconds(7f);
-                Admob.Instance().removeBanner();
+                if (!isSet) Admob.Instance().removeBanner();
                 break;
             default:
 			break;

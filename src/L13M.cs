@@ -197,7 +197,7 @@ public class L13M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds(7f);
-			Admob.Instance().removeBanner();
+			if (!isSet) Admob.Instance().removeBanner();
 			break;
 		default:
 			break;

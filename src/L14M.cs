@@ -287,7 +287,7 @@ public class L14M : MonoBehaviour
             case 4:
                 // Case 4 only clears the opening banner and loads no scene.
                 yield return new WaitForSeconds(7);
-                admob.Admob.Instance().removeBanner();
+                if (!isSet) admob.Admob.Instance().removeBanner();
                 break;
         }
     }

@@ -173,7 +173,7 @@ public class L17M : MonoBehaviour {
 		case 2:Application.LoadLevel("level_"+(level+1));break;
 		case 3:Application.LoadLevel("menu");break;
 		case 4:yield return new WaitForSeconds(7);
-			Admob.Instance().removeBanner();
+			if(!isSet) Admob.Instance().removeBanner();
 			break;
 		}
 	}

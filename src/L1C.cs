@@ -181,7 +181,7 @@ public class L1C : MonoBehaviour
 			// Only reached from Start, to remove the opening banner after about eight seconds.
 			case 4:  
 				yield return new WaitForSeconds (7f);  
-				Admob.Instance().removeBanner();
+				if(!isSet) Admob.Instance().removeBanner();
 				break;
 		}
 	}

@@ -201,7 +201,7 @@ public class L20M : MonoBehaviour {
 			break;
 		case 4://广告消失
 			yield return new WaitForSeconds(7f);
-			admob.Admob.Instance().removeBanner();
+			if(!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 	}

@@ -220,7 +220,7 @@ public class L21M : MonoBehaviour {
 			break;
 		case 4://广告消失
 			yield return new WaitForSeconds(7f);
-			admob.Admob.Instance().removeBanner();
+			if(!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 	}

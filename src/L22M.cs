@@ -214,7 +214,7 @@ public class L22M : MonoBehaviour {
 			Application.LoadLevel ("menu");
 		} else if (num == 4) {
 			yield return new WaitForSeconds (7);
-			Admob.Instance().removeBanner();
+			if (!isSet) Admob.Instance().removeBanner();
 		}
 	}
 	IEnumerator wait2() {	//lock顯示

@@ -184,7 +184,7 @@ public class L29M : MonoBehaviour {
 		case 1:Application.LoadLevel("level_"+level);break;//重启
 		case 2:Application.LoadLevel("level_"+(level+1));break;//下一关
 		case 3:Application.LoadLevel("menu");break; //退出
-		case 4:yield return new WaitForSeconds(7);Admob.Instance().removeBanner();break; //去掉广告
+		case 4:yield return new WaitForSeconds(7);if(!isSet) Admob.Instance().removeBanner();break; //去掉广告
 		}
 	}
 	IEnumerator wait2(){

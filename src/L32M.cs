@@ -173,7 +173,7 @@ public class L32M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds(7f);
-			admob.Admob.Instance().removeBanner();
+			if (!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 	}

@@ -255,7 +255,7 @@ public class L34M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds (7);
-			Admob.Instance().removeBanner();
+			if(!isSet) Admob.Instance().removeBanner();
 			break;
 		default:
 			break;

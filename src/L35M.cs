@@ -196,7 +196,7 @@ public class L35M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds (7);
-			Admob.Instance().removeBanner();
+			if(!isSet) Admob.Instance().removeBanner();
 			break;
 		default:
 			break;

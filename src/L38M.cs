@@ -575,7 +575,7 @@ public class L38M : MonoBehaviour {
 			break;
 		case 4://移除banner广告
 			yield return new WaitForSeconds (7f);
-			admob.Admob.Instance ().removeBanner (); 
+			if (!isSet) admob.Admob.Instance ().removeBanner (); 
 			break;
 		default:
 			break;

@@ -247,7 +247,7 @@ public class L39M : MonoBehaviour
 		//显示广告8秒
 		case 4:
 			yield return new WaitForSeconds (7);
-			admob.Admob.Instance ().removeBanner ();
+			if (!isSet) admob.Admob.Instance ().removeBanner ();
 			break;
 		}
 	}

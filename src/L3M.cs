@@ -195,7 +195,7 @@ public class L3M : MonoBehaviour {
 		case 4:
 			{
 				yield return new WaitForSeconds(7f);
-				admob.Admob.Instance().removeBanner();
+				if (!isSet) admob.Admob.Instance().removeBanner();
 				break;
 			}
 		}

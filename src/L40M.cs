@@ -252,7 +252,7 @@ public class L40M : MonoBehaviour
 		//显示广告8秒
 		case 4:
 			yield return new WaitForSeconds (7);
-			admob.Admob.Instance ().removeBanner ();
+			if (!isSet) admob.Admob.Instance ().removeBanner ();
 			break;
 		}
 	}

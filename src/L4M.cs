@@ -196,7 +196,7 @@ public class L4M : MonoBehaviour
 		case 4:
 		{
 			yield return new WaitForSeconds(7f);
-			admob.Admob.Instance().removeBanner();
+			if (!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 		}

@@ -150,10 +150,11 @@ public class L51M : MonoBehaviour
 	}
 	public void buttons()
 	{
+		// count is a byte: a tap at zero, before the button is destroyed, does nothing, so it
+		// never drops below 0 and wraps.
+		if(count==0) return;
 		GetComponent<AudioSource>().clip=ac[3];
 		GetComponent<AudioSource>().Play();
-		// count is a byte, and the button is destroyed at zero, so it never drops below 0 and
-		// wraps.
 		count--;
 		number.text=count.ToString();
 		warn.GetComponent<SpriteRenderer>().color=new Color32(255,255,255,255);
@@ -186,7 +187,7 @@ public class L51M : MonoBehaviour
 				break;
 			case 4:
 				yield return new WaitForSeconds(7f);
-				admob.Admob.Instance().removeBanner();
+				if(!isSet) admob.Admob.Instance().removeBanner();
 				break;
 		}
 	}

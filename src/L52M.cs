@@ -81,9 +81,9 @@ public class L52M : MonoBehaviour
 			{			
 				wp=Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);		
 				touchPos=new Vector2(wp.x,wp.y);
-				// Before the level is cleared, touching the green object only plays note 0 and
-				// does not count toward the tune.
-				if(green.GetComponent<CircleCollider2D>()==Physics2D.OverlapPoint(touchPos))
+				// Before the level is cleared, touching the green object only plays note 0, once a
+				// touch, and does not count toward the tune.
+				if(Input.GetTouch(0).phase==TouchPhase.Began && green.GetComponent<CircleCollider2D>()==Physics2D.OverlapPoint(touchPos))
 				{				
 					GetComponent<AudioSource>().clip=pianoAc[0];
 					GetComponent<AudioSource>().Play();
@@ -240,7 +240,7 @@ public class L52M : MonoBehaviour
 				break;
 			case 4:
 				yield return new WaitForSeconds(7f);
-				admob.Admob.Instance().removeBanner();
+				if(!isSet) admob.Admob.Instance().removeBanner();
 				break;
 		}
 	}

@@ -244,7 +244,7 @@ public class L53M : MonoBehaviour
 				break;
 			case 4:
 				yield return new WaitForSeconds(7f);
-				admob.Admob.Instance().removeBanner();
+				if(!isSet) admob.Admob.Instance().removeBanner();
 				break;
 		}
 	}

@@ -50,12 +50,12 @@ public class L55M : MonoBehaviour {
 			if(button.GetComponent<RectTransform>().sizeDelta.x<450){
 				button.GetComponent<RectTransform>().sizeDelta+=new Vector2(0.2f,0.2f);
 			}
-			// Below 180 the level counts as solved; each tap in key shrinks it by 4.
-			if(button.GetComponent<RectTransform>().sizeDelta.x<180){
+			// Below 180 the level counts as solved; each tap in key shrinks it by 4. The button is
+			// hidden below, so this block runs once.
+			if(button.gameObject.activeSelf && button.GetComponent<RectTransform>().sizeDelta.x<180){
 				transform.GetComponent<AudioSource>().clip=ac[2];
 				transform.GetComponent<AudioSource>().Play();
-				// isGuoguan is set a second later, so this block runs again on the following
-				// frames, replaying the sound and rewriting progress, until then.
+				// isGuoguan is set a second later.
 				StartCoroutine(wait2(2));
 				// levelState is zero-based and PlayerPrefs keys one-based; finished levels (2) are
 				// never reset to unlocked (1).
@@ -173,7 +173,7 @@ public class L55M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds(7);
-			admob.Admob.Instance().removeBanner();
+			if(!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 	}

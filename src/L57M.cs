@@ -250,7 +250,7 @@ public class L57M : MonoBehaviour {
 			// Together with the first second this gives 8 seconds, after which the opening banner
 			// is removed.
 			yield return new WaitForSeconds(7);
-			admob.Admob.Instance().removeBanner();
+			if (!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		default:
 			break;

@@ -216,7 +216,7 @@ public class L59M : MonoBehaviour {
 				break;
 			case 4:
 				yield return new WaitForSeconds(7f);
-				Admob.Instance ().removeBanner ();
+				if (!isSet) Admob.Instance ().removeBanner ();
 				break;
 		}
 	}

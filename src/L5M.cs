@@ -209,7 +209,7 @@ public class L5M : MonoBehaviour
 		case 4:
 			{
 				yield return new WaitForSeconds(7f);
-				admob.Admob.Instance().removeBanner();
+				if (!isSet) admob.Admob.Instance().removeBanner();
 				break;
 			}
 		}

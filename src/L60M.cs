@@ -218,7 +218,7 @@ public class L60M : MonoBehaviour {
 				break;
 			case 4:
 				yield return new WaitForSeconds(7f);
-				Admob.Instance ().removeBanner ();
+				if (!isSet) Admob.Instance ().removeBanner ();
 				break;
 		}
 	}

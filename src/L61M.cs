@@ -211,7 +211,7 @@ public class L61M : MonoBehaviour {
 				break;
 			case 4:
 				yield return new WaitForSeconds(7f);
-				Admob.Instance ().removeBanner ();
+				if (!isSet) Admob.Instance ().removeBanner ();
 				break;
 		}
 	}

@@ -206,7 +206,7 @@ public class L62M : MonoBehaviour {
 				break;
 			case 4: {
 				yield return new WaitForSeconds(7f);
-				Admob.Instance().removeBanner();
+				if(!isSet) Admob.Instance().removeBanner();
 				break;
 			}
 		}

@@ -215,7 +215,7 @@ public class L63M : MonoBehaviour {
 				break;
 			case 4: {
 				yield return new WaitForSeconds(7f);
-				Admob.Instance().removeBanner();
+				if(!isSet) Admob.Instance().removeBanner();
 				break;
 			}
 		}

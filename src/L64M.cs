@@ -207,7 +207,7 @@ public class L64M : MonoBehaviour {
 				break;
 			case 4: {
 				yield return new WaitForSeconds(7f);
-				Admob.Instance().removeBanner();
+				if(!isSet) Admob.Instance().removeBanner();
 				break;
 			}
 		}

@@ -277,7 +277,7 @@ public class L65M : MonoBehaviour
 		case 4:
 			// Case 4 loads nothing; it only ends the banner shown at start.
 			yield return new WaitForSeconds (7);
-			admob.Admob.Instance ().removeBanner ();
+			if (!isSet) admob.Admob.Instance ().removeBanner ();
 			break;
 		}
 

@@ -215,7 +215,7 @@ public class L69M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds(7);
-			admob.Admob.Instance ().removeBanner();
+			if (!isSet) admob.Admob.Instance ().removeBanner();
 			break;
 		}
 	}

@@ -229,7 +229,7 @@ public class L6M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds(7);
-			admob.Admob.Instance ().removeBanner ();
+			if (!isSet) admob.Admob.Instance ().removeBanner ();
 			break;
 		}
 	}

@@ -266,7 +266,7 @@ public class L70M : MonoBehaviour
 			break;
 		case 4:
 			yield return new WaitForSeconds(7.0f);
-			Admob.Instance().removeBanner();
+			if (!isSet) Admob.Instance().removeBanner();
 			break;
 		}
 	}

@@ -263,7 +263,7 @@ public class L71M : MonoBehaviour
 			break;
 		case 4:
 			yield return new WaitForSeconds(7.0f);
-			Admob.Instance().removeBanner();
+			if (!isSet) Admob.Instance().removeBanner();
 			break;
 		}
 	}

@@ -294,7 +294,7 @@ public class L73M : MonoBehaviour
                 break;
             case 4:
                 yield return new WaitForSeconds(7);
-                admob.Admob.Instance().removeBanner();
+                if (!isSet) admob.Admob.Instance().removeBanner();
                 break;
         }
     }

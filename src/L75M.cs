@@ -213,7 +213,7 @@ public class L75M : MonoBehaviour
             case 3: Application.LoadLevel("menu"); break;                           //菜单
             // Case 4 only waits and then removes the banner; the ac[0] sound still plays first.
             case 4: yield return new WaitForSeconds(7.0f);
-                Admob.Instance().removeBanner();
+                if (!isSet) Admob.Instance().removeBanner();
                 break;
         }
     }

@@ -251,7 +251,7 @@ public class L76M : MonoBehaviour
             case 2: Application.LoadLevel("level_" + (level + 1)); break;   //下一关
             case 3: Application.LoadLevel("menu"); break;                           //菜单
             case 4: yield return new WaitForSeconds(7.0f);
-                Admob.Instance().removeBanner();
+                if (!isSet) Admob.Instance().removeBanner();
                 break;
         }
     }

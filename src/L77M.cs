@@ -204,7 +204,7 @@ public class L77M : MonoBehaviour
             // Case 4 is the start-up banner timer, eight seconds in all before the banner is
             // removed.
             case 4: yield return new WaitForSeconds(7.0f);
-                Admob.Instance().removeBanner();
+                if (!isSet) Admob.Instance().removeBanner();
                 break;
         }
     }

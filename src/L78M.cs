@@ -227,7 +227,7 @@ public class L78M : MonoBehaviour {
                 // Only the delayed banner removal uses the extra 7 s. The other cases load a scene
                 // after 1 s.
                 yield return new WaitForSeconds(7);
-                admob.Admob.Instance().removeBanner();
+                if (!isSet) admob.Admob.Instance().removeBanner();
                 break;
         }
     }

@@ -179,7 +179,7 @@ public class L7M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds(7);
-			admob.Admob.Instance ().removeBanner ();
+			if (!isSet) admob.Admob.Instance ().removeBanner ();
 			break;
 		}
 	}

@@ -217,7 +217,7 @@ public class L81M : MonoBehaviour {
             //广告触发等待
             case 4:
             yield return new WaitForSeconds(7f);
-            admob.Admob.Instance().removeBanner();
+            if (!isSet) admob.Admob.Instance().removeBanner();
             break;
         }
     }

@@ -185,7 +185,7 @@ public class L82M : MonoBehaviour {
             //广告触发等待
             case 4:
             yield return new WaitForSeconds(7f);
-            admob.Admob.Instance().removeBanner();
+            if (!isSet) admob.Admob.Instance().removeBanner();
             break;
         }
     }

@@ -220,7 +220,7 @@ public class L85M:MonoBehaviour
 		case 4:
 			//暂停7秒再关闭广告
 			yield return new WaitForSeconds(7);
-			admob.Admob.Instance().removeBanner();
+			if(!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 	}

@@ -279,7 +279,7 @@ public class L90M : MonoBehaviour {
                 break;
             case 4:
             yield return new WaitForSeconds(7);
-                Admob.Instance().removeBanner();
+                if (!isSet) Admob.Instance().removeBanner();
                 break;
         }
     }

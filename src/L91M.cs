@@ -214,7 +214,7 @@ public class L91M : MonoBehaviour {
 		case 3 : Application.LoadLevel("menu");
 			break;
 		case 4 : yield return new WaitForSeconds(7f);
-				admob.Admob.Instance().removeBanner();
+				if(!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 	}

@@ -216,7 +216,7 @@ public class L92M : MonoBehaviour {
             case 4:  // scene start: remove the banner ADs after a while
 				// This adds to the first second, so the start banner stays about eight seconds.
 				yield return new WaitForSeconds (7);
-				Admob.Instance().removeBanner ();  // removes banner ADs
+				if (!isSet) Admob.Instance().removeBanner ();  // removes banner ADs
                 break;
         }
 	}
@@ -475,7 +475,7 @@ public class L93M : MonoBehaviour {
                 break;
             case 4:
 				yield return new WaitForSeconds (7);
-				Admob.Instance().removeBanner ();
+				if (!isSet) Admob.Instance().removeBanner ();
                 break;
 		}
 	}

@@ -180,7 +180,7 @@ public class L94M : MonoBehaviour {
                 break;
             case 4:
 				yield return new WaitForSeconds (7);
-				Admob.Instance().removeBanner ();
+				if (!isSet) Admob.Instance().removeBanner ();
                 break;
         }
 	}

@@ -226,7 +226,7 @@ public class L95M : MonoBehaviour {
 				break;
 			case 4:
 				yield return new WaitForSeconds(7f);
-				admob.Admob.Instance().removeBanner();
+				if(!isSet) admob.Admob.Instance().removeBanner();
 				break;
 		}
 	}

@@ -76,7 +76,8 @@ public class L49M : MonoBehaviour
 			// The arrow follows the heading in degrees every frame until the level is won.
 			arrow.transform.rotation = Quaternion.Euler(0, 0, Input.compass.trueHeading);
 			// IsTrigger is 1 only while the arrow's collider is touching the object named "green".
-			if(arrow.GetComponent<L49_d>().IsTrigger == 1 && Input.touchCount == 1){
+			// The win below stops the compass, so it runs once.
+			if(Input.compass.enabled && arrow.GetComponent<L49_d>().IsTrigger == 1 && Input.touchCount == 1){
 				wp = Camera.main.ScreenToWorldPoint (Input.GetTouch(0).position);
 				touchPos = new Vector2 (wp.x, wp.y);
 				if(arrow.GetComponent<CircleCollider2D>() == Physics2D.OverlapPoint(touchPos)) {
@@ -100,8 +101,7 @@ public class L49M : MonoBehaviour
 						PlayerPrefs.SetInt ("Level_" + (level+2) , 1);
 					}
 					// isGuoguan is set 1 s later by wait2, so the same touch cannot also count as
-					// a tap on green. This branch can still fire again during that second if the
-					// touch stays on the arrow.
+					// a tap on green.
 					StartCoroutine(wait2(2));
 					green.GetComponent<CircleCollider2D>().enabled = true;
 					green.GetComponent<SpriteRenderer>().sortingOrder = 0;
@@ -196,7 +196,7 @@ public class L49M : MonoBehaviour
 			break;
 		case 4:
 			yield return new WaitForSeconds(7);
-			Admob.Instance().removeBanner();
+			if(!isSet) Admob.Instance().removeBanner();
 			break;
 		}
 	}

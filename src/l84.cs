@@ -260,7 +260,7 @@ public class L84M : MonoBehaviour {
 		case 4:
 			//暂停7秒再关闭广告
 			yield return new WaitForSeconds(7);
-			admob.Admob.Instance().removeBanner();
+			if(!isSet) admob.Admob.Instance().removeBanner();
 			break;
 		}
 	}
