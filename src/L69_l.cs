@@ -37,9 +37,10 @@ public class L69_l : MonoBehaviour {
 		}
 	}
 	private void OnTriggerExit2D(Collider2D other) {
-		// Hides whatever left, but a found target stays visible only if another renderer setting
-		// keeps it; state and sound reset for the next contact.
-		other.gameObject.GetComponent<SpriteRenderer>().enabled = false;
+		// Hides whatever left, except a found target, whose collider the level has switched off so
+		// it stays visible; state and sound reset for the next contact.
+		if (other.enabled)
+			other.gameObject.GetComponent<SpriteRenderer>().enabled = false;
 		state = 0;
 		ac = 0;
 	}
