@@ -119,13 +119,13 @@ public class L22M : MonoBehaviour {
 			touchPos = new Vector2 (wp.x, wp.y);
 
 			if (!isLock) {
-				// The first piece whose collider is under the finger is grabbed; returning skips
-				// moving it on the grab frame.
+				// The first piece whose collider is under the finger is grabbed; the release check
+				// below runs on the grab frame too, so a one-frame tap lets go of it.
 				for (byte i = 0; i < cz.Length; i++) {
 					if (cz [i].GetComponent<BoxCollider2D> () == Physics2D.OverlapPoint (touchPos)) {
 						flag = i;	//紀錄方塊種類，存於旗標
 						isLock = true;	//鍵鎖上
-						return;
+						break;
 					}
 				}
 			}

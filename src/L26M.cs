@@ -100,14 +100,14 @@ public class L26M : MonoBehaviour {
 				if (Input.touchCount == 1) {
 					wp = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 					touchPos = new Vector2 (wp.x, wp.y);
-					// The touched piece is picked up and Update returns, so dragging starts on the
-					// next frame.
+					// The touched piece is picked up, and the drag and release below run on the same
+					// frame, so a one-frame tap lets go of it.
 					if (!isLock) {
 						for (byte i = 0; i < wx.Length; i++) {
 							if (wx [i].GetComponent<CircleCollider2D> () == Physics2D.OverlapPoint (touchPos)) {
 								flag = i;
 								isLock = true;
-								return;
+								break;
 							}
 						}
 					}

@@ -100,13 +100,13 @@ public class L35M : MonoBehaviour {
 				wp = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 				touchPos = new Vector2 (wp.x, wp.y);
 				// The first piece hit by the touch is locked as flag and follows the finger until
-				// release. return skips the rest of this frame, including the Escape check.
+				// release, which is checked on the grab frame too.
 				if(isLock == false) {
 					for(byte i=0; i<body.Length; i++) {
 						if(body[i].GetComponent<BoxCollider2D>() == Physics2D.OverlapPoint(touchPos)) {
 							flag = i;
 							isLock = true;
-							return;
+							break;
 						}
 					}
 				} if(isLock == true) {

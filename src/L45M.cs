@@ -85,11 +85,11 @@ public class L45M : MonoBehaviour {
                     if (!isLock) {
                         for (byte i = 0; i < circles.Length; i++) {
                             // The touch picks the ring whose collider is topmost at that point;
-                            // the return skips moving during the frame the ring is grabbed.
+                            // the release below is checked on the grab frame too.
                             if (circles[i].GetComponent<CircleCollider2D>() == Physics2D.OverlapPoint(touchPos)) {
                                 flag = i;
                                 isLock = true;
-                                return;
+                                break;
                             }
                         }
                     }

@@ -103,8 +103,8 @@ public class L53M : MonoBehaviour
 			{			
 				wp=Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);		
 				touchPos=new Vector2(wp.x,wp.y);
-				// A touch first grabs a piece, and that frame returns early. Later frames move the
-				// grabbed piece until the finger lifts, even if it slides off the piece.
+				// A touch first grabs a piece, and moves it until the finger lifts, even if it slides
+				// off the piece; a one-frame tap lets go of it at once.
 				if(isLock==false)
 				{				
 					for(byte j=0;j<2;j++)
@@ -113,7 +113,7 @@ public class L53M : MonoBehaviour
 						{				
 							flag=j;
 							isLock=true;					
-							return;
+							break;
 						}
 					}
 				}

@@ -103,14 +103,14 @@ public class L54M : MonoBehaviour {
 		}else if(Input.touchCount==1){
 			wp=Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 			touchPos=new Vector2(wp.x,wp.y);
-			// The first touch frame only picks a spider and returns; dragging starts on later
-			// frames while isLock holds.
+			// The first touch frame only picks a spider; dragging starts on later frames while
+			// isLock holds, and the release is checked on the first frame too.
 			if(isLock==false){
 				for(byte i=0;i<4;i++){
 					if(spiders[i].GetComponent<BoxCollider2D>()==Physics2D.OverlapPoint(touchPos)){
 						flag=i;
 						isLock=true;
-						return;
+						break;
 					}
 				}
 			}else if(isLock==true){

@@ -111,14 +111,14 @@ public class L60M : MonoBehaviour {
 					wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 					touchPos = new Vector2 (wp.x, wp.y);
 
-					// A drag grabs the first star under the finger and returns for that frame; the
-					// star then follows the touch until it ends.
+					// A drag grabs the first star under the finger; the star then follows the touch
+					// until it ends, on the grab frame too.
 					if (!isLock) {
 						for (byte i = 0; i < beidou.Length; i++) {
 							if (beidou [i].GetComponent<CircleCollider2D> () == Physics2D.OverlapPoint (touchPos)) {
 								flag = i;
 								isLock = true;
-								return;
+								break;
 							}
 						}
 					}

@@ -105,13 +105,13 @@ public class L68M : MonoBehaviour {
 			wp = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 			touchPos = new Vector2 (wp.x, wp.y);
 			if (!isLock) {
-				// Picks the first board under the touch and returns, so the drag starts moving on
-				// the next frame.
+				// Picks the first board under the touch; the drag and release below run on the same
+				// frame, so a one-frame tap lets go of it.
 				for (byte i=0; i<boards.Length; i++) {
 					if (boards [i].GetComponent<PolygonCollider2D> () == Physics2D.OverlapPoint (touchPos)) {
 						flag = i;
 						isLock = true;
-						return;
+						break;
 					}
 				}
 			}

@@ -139,8 +139,8 @@ public class L71M : MonoBehaviour
 					wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 					touchPos = new Vector2(wp.x, wp.y);
 
-					// The frame that grabs a knob returns early, so movement starts on the next
-					// frame.
+					// The frame that grabs a knob also runs the movement and release below, so a
+					// one-frame tap lets go of it.
 					if (isLock == false)
 					{
 						for (byte i = 0; i < 3; i++)
@@ -149,7 +149,7 @@ public class L71M : MonoBehaviour
 							{
 								flag = i;
 								isLock = true;
-								return;
+								break;
 							}
 						}
 					}

@@ -123,15 +123,15 @@ public class L74M : MonoBehaviour
 
                     if (!isLock)
                     {
-                        // The first debris piece under the touch is locked on. Returning here
-                        // makes the drag start on the next frame.
+                        // The first debris piece under the touch is locked on; the drag and
+                        // release below run on the same frame.
                         for (byte i = 0; i < garbage.Length; i++)
                         {
                             if (garbage[i].GetComponent<PolygonCollider2D>() == Physics2D.OverlapPoint(touchPos))
                             {
                                 flag = i;
                                 isLock = true;
-                                return;
+                                break;
                             }
                         }
                     }

@@ -95,14 +95,14 @@ public class L81M : MonoBehaviour {
                 //点击事件，选取物理
                 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
                 touchPos = new Vector2(wp.x, wp.y);
-                // The first touch only selects the thermometer under the finger and returns, so it
-                // starts moving on the next frame.
+                // The first touch selects the thermometer under the finger; the moves and release
+                // below run on the same frame, so a one-frame tap lets go of it.
                 if (!isLock) {
                     for(byte i =0; i < 4; ++i) {
                         if (wdj[i].GetComponent<PolygonCollider2D>() == Physics2D.OverlapPoint(touchPos)) {
                             flag = i;
                             isLock = true;
-                            return;
+                            break;
                         }
                     }
                 }

@@ -161,9 +161,9 @@ public class L90M : MonoBehaviour {
                                 {
                                     flag = i;
                                     isLock = true;
-                                    // Returns on the frame the mirror is picked, so the first
-                                    // rotation comes on the next frame.
-                                    return;
+                                    // The release below is checked on the frame the mirror is
+                                    // picked too.
+                                    break;
                                 }
                             }
                         }
@@ -171,8 +171,7 @@ public class L90M : MonoBehaviour {
                         //拖动结束
                         if (Input.GetTouch(0).phase == TouchPhase.Ended)
                         {
-                            // Lifting the finger releases the mirror. A one-frame tap returns
-                            // above, so the lock stays set until a later touch ends.
+                            // Lifting the finger releases the mirror.
                             isLock = false;
                         }
                     }

@@ -154,11 +154,11 @@ public class L83M : MonoBehaviour {
                     //碰撞检测
                     if (letters[i].GetComponent<CircleCollider2D>() == Physics2D.OverlapPoint(touchPos))
 					{
-						// The touch that picks a letter returns early, so the letter only starts
-						// following from the next frame.
+						// The touch that picks a letter also runs the drag and release below, so a
+						// one-frame tap lets go of it.
 						flag = i;
 						isLock = true;
-						return;
+						break;
 					}
 				}
             }
