@@ -88,8 +88,8 @@ public class L17M : MonoBehaviour {
 			wp= Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
 			touchPos=new Vector2(wp.x,wp.y);
 			
-			//按下摆锤
-			if(!isLock && pendulum.GetComponent<CircleCollider2D>() == Physics2D.OverlapPoint(touchPos)){
+			//按下摆锤 (not by a touch already ending, whose release the return would skip)
+			if(!isLock && Input.GetTouch(0).phase != TouchPhase.Ended && pendulum.GetComponent<CircleCollider2D>() == Physics2D.OverlapPoint(touchPos)){
 				isLock=true;
 				return;
 			}
