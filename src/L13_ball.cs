@@ -1,16 +1,10 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class L13_ball : MonoBehaviour {
 
 	private byte state = 0;
 	public GameObject[] yellow = new GameObject[4];
 	private byte count;
-
-	/// <summary>
-	/// Never used in this class.
-	/// </summary>
-	private static Dictionary<string, int> jf;
 
 	public GameObject ball;
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.UI;
-using System.Collections.Generic;
 
 /// <summary>
 /// Numpad entry for level 15. It builds up to 8 digits in text and sets State to 1 on an accepted
@@ -11,7 +10,6 @@ public class L15_keyboard : MonoBehaviour
     public GameObject numpad;
     public Text text;
     byte state;
-    static Dictionary<string, int> jg;
 
     public byte State
     {

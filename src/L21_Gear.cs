@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Reports which marker the gear is over: 1, 2 or 3 for the named trigger colliders, 0 after
@@ -8,7 +7,6 @@ using System.Collections.Generic;
 public class L21_Gear : MonoBehaviour {
 
 	private byte flag;
-	private static Dictionary<string,int> jm;
 
 	public byte Flag{
 		get{ 

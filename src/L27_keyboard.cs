@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
-using System.Collections.Generic;
 public class L27_keyboard : MonoBehaviour {
 	public GameObject numpad;
 	private byte state = 0;
@@ -10,7 +9,6 @@ public class L27_keyboard : MonoBehaviour {
 			return state;
 		}
 	}
-	private static Dictionary<string,int> jn;
 	public Text text;
 	/// <summary>
 	/// num 0 to 9 appends that digit, -1 deletes the last digit and 10 submits the entry.
