@@ -26,7 +26,7 @@ public class L11M : MonoBehaviour
 		mainCamera.orthographicSize=height*0.005f;
 		backGround.transform.localScale=new Vector3(width/384,height/640,1);
 		transition.transform.localScale=new Vector3(width/350,height/640,1);
-		iTween.MoveTo(transition,new Vector3((width/80),0,0),2);
+		iTween.MoveTo(transition,new Vector3(width/80,0,0),2);
 		menuBack.GetComponent<RectTransform>().sizeDelta=new Vector2(width+200,height+200);
 		menu.transform.position=new Vector3(-width/50,0,0);
 		UIbar.GetComponent<RectTransform>().sizeDelta=new Vector2(width-30,14);

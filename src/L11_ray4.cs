@@ -14,7 +14,7 @@ public class L11_ray4 : MonoBehaviour {
 
 	public byte IsOff {
 		get {
-			return this.isOff;
+			return isOff;
 		}
 	}
 
@@ -36,7 +36,7 @@ public class L11_ray4 : MonoBehaviour {
 			if (yellow.GetComponent<SpriteRenderer> ().color.r < 1f) {
 				// Color32 adds 1/255 per channel each frame, so red and green reach 1 after about
 				// 255 frames; blue and alpha are untouched.
-				yellow.GetComponent<SpriteRenderer> ().color += new Color32 (1, 1, 0, 0);;
+				yellow.GetComponent<SpriteRenderer> ().color += new Color32 (1, 1, 0, 0);
 			}
 		}
 

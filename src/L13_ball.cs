@@ -11,7 +11,7 @@ public class L13_ball : MonoBehaviour {
 
 	public byte State {
 		get {
-			return this.state;
+			return state;
 		}
 	}
 

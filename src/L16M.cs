@@ -58,7 +58,7 @@ public class L16M : MonoBehaviour {
 		UIbar.GetComponent<RectTransform>().sizeDelta=new Vector2(width-30, 14);
 
 		// Shuffle before the first frame so circles[0] already marks the starting point.
-		upset();
+		shuffle();
 
 		Admob.Instance().initAdmob("YOUR_ADMOB_BANNER_ID", "YOUR_ADMOB_INTERSTITIAL_ID");
 		Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
@@ -157,7 +157,7 @@ public class L16M : MonoBehaviour {
 				for(byte j=0;j<6;j++){
 					lines[j].SetActive(false);
 				}//隐藏连线
-				upset ();//打乱
+				shuffle();//打乱
 			}
 		}
 		// The back key toggles the same menu as setButton, and it works even after the level is
@@ -243,7 +243,7 @@ public class L16M : MonoBehaviour {
 		Admob.Instance().removeBanner();
 	}
 	//打乱
-	void upset(){
+	void shuffle(){
 		//打乱
 		for(byte i=0;i<10;i++){
 			GameObject temp;

@@ -101,7 +101,7 @@ public class L18M : MonoBehaviour {
 		if(!isSet){
 			// Each slider step adds 8 to its channel, so the target 6/16/25 gives the colour (48,
 			// 128, 200). A value above 31 would overflow the byte cast.
-			backGround.GetComponent<SpriteRenderer>().color = new Color32((byte)(redSlide.GetComponent<Slider>().value*8),(byte)(greenSlide.GetComponent<Slider>().value*8),(byte)(blueSlide.GetComponent<Slider>().value*8),(byte)255);
+			backGround.GetComponent<SpriteRenderer>().color = new Color32((byte)(redSlide.GetComponent<Slider>().value*8),(byte)(greenSlide.GetComponent<Slider>().value*8),(byte)(blueSlide.GetComponent<Slider>().value*8),255);
 			//slider上显示数字
 			redSlide.GetComponentInChildren<Text>().text=redSlide.GetComponent<Slider>().value.ToString();
 			greenSlide.GetComponentInChildren<Text>().text=greenSlide.GetComponent<Slider>().value.ToString();

@@ -47,8 +47,8 @@ public class L6M : MonoBehaviour {
 		// must change together.
 		menu.transform.position = new Vector3 (-width/50, 0, 0);
 		UIbar.GetComponent<RectTransform>().sizeDelta=new Vector2(width - 30, 14);
-		for (byte num=0;num<this.num.Length;num++) {
-			this.num[num] = 0;
+		for (byte i=0;i<num.Length;i++) {
+			num[i] = 0;
 		}
 
 		admob.Admob.Instance ().initAdmob ("YOUR_BANNER_AD_UNIT_ID", "YOUR_INTERSTITIAL_AD_UNIT_ID");

@@ -7,7 +7,7 @@ public class L7_ball : MonoBehaviour {
 
 	byte state;
 	public byte State{
-		set{this.state=value;}
+		set{state=value;}
 		get{return state;}
 	}
 
