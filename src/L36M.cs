@@ -111,18 +111,18 @@ public class L36M : MonoBehaviour
 
 					// levelState is indexed from 0, so index level-1 is this level while the
 					// PlayerPrefs key uses the 1-based number; 2 marks it solved.
-					if (levelData.levelState [(int)(level - 1)] != 2) {
-						levelData.levelState [(int)(level - 1)] = 2;
+					if (levelData.levelState [level - 1] != 2) {
+						levelData.levelState [level - 1] = 2;
 						PlayerPrefs.SetInt ("Level_" + level, 2);
 					}
 					// Unlocks the next two levels with 1 but never lowers a level already marked
 					// solved.
-					if (levelData.levelState [(int)level] != 2) {
-						levelData.levelState [(int)level] = 1;
+					if (levelData.levelState [level] != 2) {
+						levelData.levelState [level] = 1;
 						PlayerPrefs.SetInt ("Level_" + (level + 1), 1);
 					}
-					if (levelData.levelState [(int)(level + 1)] != 2) {
-						levelData.levelState [(int)(level + 1)] = 1;
+					if (levelData.levelState [level + 1] != 2) {
+						levelData.levelState [level + 1] = 1;
 						PlayerPrefs.SetInt ("Level_" + (level + 2), 1);
 					}
 					// Set after the save so this block runs only once; later frames take the
@@ -222,7 +222,7 @@ public class L36M : MonoBehaviour
 		case 2:
 			// Next is refused while the following level is still locked (state 0); the text shows
 			// for one second instead.
-			if (levelData.levelState [(int)level] == 0) {
+			if (levelData.levelState [level] == 0) {
 				text.enabled = true;
 				StartCoroutine (wait2 ());
 			} else {

@@ -66,16 +66,16 @@ public class L37M : MonoBehaviour
 				transform.GetComponent<AudioSource> ().Play ();
 				// levelState is 0-based and the PlayerPrefs key 1-based; this level is marked
 				// solved (2) and the next two unlocked (1) unless already solved.
-				if (levelData.levelState [(int)(level - 1)] != 2) {
-					levelData.levelState [(int)(level - 1)] = 2;
+				if (levelData.levelState [level - 1] != 2) {
+					levelData.levelState [level - 1] = 2;
 					PlayerPrefs.SetInt ("Level_" + level, 2);
 				}
-				if (levelData.levelState [(int)level] != 2) {
-					levelData.levelState [(int)level] = 1;
+				if (levelData.levelState [level] != 2) {
+					levelData.levelState [level] = 1;
 					PlayerPrefs.SetInt ("Level_" + (level + 1), 1);
 				}
-				if (levelData.levelState [(int)(level + 1)] != 2) {
-					levelData.levelState [(int)(level + 1)] = 1;
+				if (levelData.levelState [level + 1] != 2) {
+					levelData.levelState [level + 1] = 1;
 					PlayerPrefs.SetInt ("Level_" + (level + 2), 1);
 				}
 				isGuoguan = true;
@@ -159,7 +159,7 @@ public class L37M : MonoBehaviour
 		case 2:
 			// Next is refused while the following level is still locked; the text shows for one
 			// second instead.
-			if (levelData.levelState [(int)level] == 0) {
+			if (levelData.levelState [level] == 0) {
 				text.enabled = true;
 				StartCoroutine (wait2 (1));
 			} else {

@@ -243,49 +243,49 @@ public class L38M : MonoBehaviour {
 				currentMap [mapX, mapY] = currentMap [mapX - 1, mapY];
 				currentMap [mapX - 1, mapY] = (byte)temp;
 				//数组位置替换
-				bt = butts [swap (mapX, mapY)];
-				butts [swap (mapX, mapY)] = butts [swap(mapX - 1, mapY)];
-				butts [swap (mapX - 1, mapY)] = bt;
+				bt = butts [cellIndex (mapX, mapY)];
+				butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX - 1, mapY)];
+				butts [cellIndex (mapX - 1, mapY)] = bt;
 				//游戏物体位置替换
-				wp = butts [swap (mapX, mapY)].transform.position;
-				butts [swap (mapX, mapY)].transform.position = butts [swap (mapX - 1, mapY)].transform.position;
-				butts [swap (mapX - 1, mapY)].transform.position = wp;
+				wp = butts [cellIndex (mapX, mapY)].transform.position;
+				butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX - 1, mapY)].transform.position;
+				butts [cellIndex (mapX - 1, mapY)].transform.position = wp;
 			} else if (mapX + 1 < 4 && currentMap [mapX + 1, mapY] == 15) {
 				temp = currentMap [mapX, mapY];
 				currentMap [mapX, mapY] = currentMap [mapX + 1, mapY];
 				currentMap [mapX + 1, mapY] = (byte)temp;
 				//数组位置替换
-				bt = butts [swap (mapX, mapY)];
-				butts [swap (mapX, mapY)] = butts [swap (mapX + 1, mapY)];
-				butts [swap (mapX + 1, mapY)] = bt;
+				bt = butts [cellIndex (mapX, mapY)];
+				butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX + 1, mapY)];
+				butts [cellIndex (mapX + 1, mapY)] = bt;
 				//游戏物体位置替换
-				wp = butts [swap (mapX, mapY)].transform.position;
-				butts [swap (mapX, mapY)].transform.position = butts [swap (mapX + 1, mapY)].transform.position;
-				butts [swap (mapX + 1, mapY)].transform.position = wp;
+				wp = butts [cellIndex (mapX, mapY)].transform.position;
+				butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX + 1, mapY)].transform.position;
+				butts [cellIndex (mapX + 1, mapY)].transform.position = wp;
 			} else if (mapY - 1 > -1 && currentMap [mapX, mapY - 1] == 15) {
 				temp = currentMap [mapX, mapY];
 				currentMap [mapX, mapY] = currentMap [mapX, mapY - 1];
 				currentMap [mapX, mapY - 1] = (byte)temp;
 				//数组位置替换
-				bt = butts [swap (mapX, mapY)];
-				butts [swap (mapX, mapY)] = butts [swap (mapX, mapY - 1)];
-				butts [swap (mapX, mapY - 1)] = bt;
+				bt = butts [cellIndex (mapX, mapY)];
+				butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY - 1)];
+				butts [cellIndex (mapX, mapY - 1)] = bt;
 				//游戏物体位置替换
-				wp = butts [swap (mapX, mapY)].transform.position;
-				butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY - 1)].transform.position;
-				butts [swap (mapX, mapY - 1)].transform.position = wp;
+				wp = butts [cellIndex (mapX, mapY)].transform.position;
+				butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY - 1)].transform.position;
+				butts [cellIndex (mapX, mapY - 1)].transform.position = wp;
 			} else if (mapY + 1 < 4 && currentMap [mapX, mapY + 1] == 15) {
 				temp = currentMap [mapX, mapY];
 				currentMap [mapX, mapY] = currentMap [mapX, mapY + 1];
 				currentMap [mapX, mapY + 1] = (byte)temp;
 				//数组位置替换
-				bt = butts [swap (mapX, mapY)];
-				butts [swap (mapX, mapY)] = butts [swap (mapX, mapY + 1)];
-				butts [swap (mapX, mapY + 1)] = bt;
+				bt = butts [cellIndex (mapX, mapY)];
+				butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY + 1)];
+				butts [cellIndex (mapX, mapY + 1)] = bt;
 				//游戏物体位置替换
-				wp = butts [swap (mapX, mapY)].transform.position;
-				butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY + 1)].transform.position;
-				butts [swap (mapX, mapY + 1)].transform.position = wp;
+				wp = butts [cellIndex (mapX, mapY)].transform.position;
+				butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY + 1)].transform.position;
+				butts [cellIndex (mapX, mapY + 1)].transform.position = wp;
 			}
 			break;
 		default:
@@ -310,14 +310,14 @@ public class L38M : MonoBehaviour {
 					map [mapX, mapY] = map [mapX - 1, mapY];
 					map [mapX - 1, mapY] = (byte)temp;
 					// Swap the buttons in the cell-indexed array as well as their world positions,
-					// so butts[swap(x,y)] stays the button shown at cell (x,y).
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap(mapX - 1, mapY)];
-					butts [swap (mapX - 1, mapY)] = bt;
+					// so butts[cellIndex(x,y)] stays the button shown at cell (x,y).
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX - 1, mapY)];
+					butts [cellIndex (mapX - 1, mapY)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX - 1, mapY)].transform.position;
-					butts [swap (mapX - 1, mapY)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX - 1, mapY)].transform.position;
+					butts [cellIndex (mapX - 1, mapY)].transform.position = wp;
 					// Follow the gap, which now sits in the cell it moved into.
 					mapX--;
 				}
@@ -325,39 +325,39 @@ public class L38M : MonoBehaviour {
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX, mapY + 1];
 					map [mapX, mapY + 1] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX, mapY + 1)];
-					butts [swap (mapX, mapY + 1)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY + 1)];
+					butts [cellIndex (mapX, mapY + 1)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY + 1)].transform.position;
-					butts [swap (mapX, mapY + 1)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY + 1)].transform.position;
+					butts [cellIndex (mapX, mapY + 1)].transform.position = wp;
 					mapY++;
 				}
 				else if(mapX + 1 < 4){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX + 1, mapY];
 					map [mapX + 1, mapY] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX + 1, mapY)];
-					butts [swap (mapX + 1, mapY)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX + 1, mapY)];
+					butts [cellIndex (mapX + 1, mapY)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX + 1, mapY)].transform.position;
-					butts [swap (mapX + 1, mapY)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX + 1, mapY)].transform.position;
+					butts [cellIndex (mapX + 1, mapY)].transform.position = wp;
 					mapX++;
 				}
 				else if(mapY - 1 > -1){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX, mapY - 1];
 					map [mapX, mapY - 1] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX, mapY - 1)];
-					butts [swap (mapX, mapY - 1)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY - 1)];
+					butts [cellIndex (mapX, mapY - 1)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY - 1)].transform.position;
-					butts [swap (mapX, mapY - 1)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY - 1)].transform.position;
+					butts [cellIndex (mapX, mapY - 1)].transform.position = wp;
 					mapY--;
 				}
 				break;
@@ -366,52 +366,52 @@ public class L38M : MonoBehaviour {
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX + 1, mapY];
 					map [mapX + 1, mapY] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX + 1, mapY)];
-					butts [swap (mapX + 1, mapY)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX + 1, mapY)];
+					butts [cellIndex (mapX + 1, mapY)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX + 1, mapY)].transform.position;
-					butts [swap (mapX + 1, mapY)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX + 1, mapY)].transform.position;
+					butts [cellIndex (mapX + 1, mapY)].transform.position = wp;
 					mapX++;
 				}
 				else if(mapY - 1 > -1){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX, mapY - 1];
 					map [mapX, mapY - 1] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX, mapY - 1)];
-					butts [swap (mapX, mapY - 1)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY - 1)];
+					butts [cellIndex (mapX, mapY - 1)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY - 1)].transform.position;
-					butts [swap (mapX, mapY - 1)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY - 1)].transform.position;
+					butts [cellIndex (mapX, mapY - 1)].transform.position = wp;
 					mapY--;
 				}
 				else if(mapX - 1 > -1){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX - 1, mapY];
 					map [mapX - 1, mapY] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX - 1, mapY)];
-					butts [swap (mapX - 1, mapY)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX - 1, mapY)];
+					butts [cellIndex (mapX - 1, mapY)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX - 1, mapY)].transform.position;
-					butts [swap (mapX - 1, mapY)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX - 1, mapY)].transform.position;
+					butts [cellIndex (mapX - 1, mapY)].transform.position = wp;
 					mapX--;
 				}
 				else if (mapY + 1 < 4){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX, mapY + 1];
 					map [mapX, mapY + 1] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX, mapY + 1)];
-					butts [swap (mapX, mapY + 1)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY + 1)];
+					butts [cellIndex (mapX, mapY + 1)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY + 1)].transform.position;
-					butts [swap (mapX, mapY + 1)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY + 1)].transform.position;
+					butts [cellIndex (mapX, mapY + 1)].transform.position = wp;
 					mapY++;
 				}
 				break;
@@ -420,52 +420,52 @@ public class L38M : MonoBehaviour {
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX, mapY - 1];
 					map [mapX, mapY - 1] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX, mapY - 1)];
-					butts [swap (mapX, mapY - 1)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY - 1)];
+					butts [cellIndex (mapX, mapY - 1)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY - 1)].transform.position;
-					butts [swap (mapX, mapY - 1)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY - 1)].transform.position;
+					butts [cellIndex (mapX, mapY - 1)].transform.position = wp;
 					mapY--;
 				}
 				else if(mapX - 1 > -1){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX - 1, mapY];
 					map [mapX - 1, mapY] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX - 1, mapY)];
-					butts [swap (mapX - 1, mapY)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX - 1, mapY)];
+					butts [cellIndex (mapX - 1, mapY)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX - 1, mapY)].transform.position;
-					butts [swap (mapX - 1, mapY)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX - 1, mapY)].transform.position;
+					butts [cellIndex (mapX - 1, mapY)].transform.position = wp;
 					mapX--;
 				}
 				else if (mapY + 1 < 4){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX, mapY + 1];
 					map [mapX, mapY + 1] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX, mapY + 1)];
-					butts [swap (mapX, mapY + 1)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY + 1)];
+					butts [cellIndex (mapX, mapY + 1)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY + 1)].transform.position;
-					butts [swap (mapX, mapY + 1)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY + 1)].transform.position;
+					butts [cellIndex (mapX, mapY + 1)].transform.position = wp;
 					mapY++;
 				}
 				else if(mapX + 1 < 4){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX + 1, mapY];
 					map [mapX + 1, mapY] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX + 1, mapY)];
-					butts [swap (mapX + 1, mapY)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX + 1, mapY)];
+					butts [cellIndex (mapX + 1, mapY)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX + 1, mapY)].transform.position;
-					butts [swap (mapX + 1, mapY)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX + 1, mapY)].transform.position;
+					butts [cellIndex (mapX + 1, mapY)].transform.position = wp;
 					mapX++;
 				}
 				break;
@@ -474,52 +474,52 @@ public class L38M : MonoBehaviour {
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX, mapY + 1];
 					map [mapX, mapY + 1] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX, mapY + 1)];
-					butts [swap (mapX, mapY + 1)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY + 1)];
+					butts [cellIndex (mapX, mapY + 1)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY + 1)].transform.position;
-					butts [swap (mapX, mapY + 1)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY + 1)].transform.position;
+					butts [cellIndex (mapX, mapY + 1)].transform.position = wp;
 					mapY++;
 				}
 				else if(mapX + 1 < 4){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX + 1, mapY];
 					map [mapX + 1, mapY] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX + 1, mapY)];
-					butts [swap (mapX + 1, mapY)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX + 1, mapY)];
+					butts [cellIndex (mapX + 1, mapY)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX + 1, mapY)].transform.position;
-					butts [swap (mapX + 1, mapY)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX + 1, mapY)].transform.position;
+					butts [cellIndex (mapX + 1, mapY)].transform.position = wp;
 					mapX++;
 				}
 				else if(mapX - 1 > -1){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX - 1, mapY];
 					map [mapX - 1, mapY] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX - 1, mapY)];
-					butts [swap (mapX - 1, mapY)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX - 1, mapY)];
+					butts [cellIndex (mapX - 1, mapY)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX - 1, mapY)].transform.position;
-					butts [swap (mapX - 1, mapY)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX - 1, mapY)].transform.position;
+					butts [cellIndex (mapX - 1, mapY)].transform.position = wp;
 					mapX--;
 				}
 				else if(mapY - 1 > -1){
 					temp = map [mapX, mapY];
 					map [mapX, mapY] = map [mapX, mapY - 1];
 					map [mapX, mapY - 1] = (byte)temp;
-					bt = butts [swap (mapX, mapY)];
-					butts [swap (mapX, mapY)] = butts [swap (mapX, mapY - 1)];
-					butts [swap (mapX, mapY - 1)] = bt;
+					bt = butts [cellIndex (mapX, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX, mapY - 1)];
+					butts [cellIndex (mapX, mapY - 1)] = bt;
 					//游戏物体位置替换
-					wp = butts [swap (mapX, mapY)].transform.position;
-					butts [swap (mapX, mapY)].transform.position = butts [swap (mapX, mapY - 1)].transform.position;
-					butts [swap (mapX, mapY - 1)].transform.position = wp;
+					wp = butts [cellIndex (mapX, mapY)].transform.position;
+					butts [cellIndex (mapX, mapY)].transform.position = butts [cellIndex (mapX, mapY - 1)].transform.position;
+					butts [cellIndex (mapX, mapY - 1)].transform.position = wp;
 					mapY--;
 				}
 				break;
@@ -534,7 +534,7 @@ public class L38M : MonoBehaviour {
 	}
 
 	//矩阵差值转换为一维数组下标
-	int swap(int a, int b){
+	int cellIndex(int a, int b){
 		return a * 4 + b;
 	}
 

@@ -72,8 +72,8 @@ public class L43M : MonoBehaviour {
                 }
                 // Unlocks the next two levels, but never downgrades one already marked solved (2)
                 // back to unlocked (1).
-                if (levelData.levelState[(int)level] != 2) {
-                    levelData.levelState[(int)level] = 1;
+                if (levelData.levelState[level] != 2) {
+                    levelData.levelState[level] = 1;
                     PlayerPrefs.SetInt("Level_" + (level + 1), 1); 
                 }
                 if (levelData.levelState[level + 1] != 2) {

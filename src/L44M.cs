@@ -73,8 +73,8 @@ public class L44M : MonoBehaviour {
                     levelData.levelState[level - 1] = 2;
                     PlayerPrefs.SetInt("Level_" + level, 2);  
                 }
-                if (levelData.levelState[(int)level] != 2) {
-                    levelData.levelState[(int)level] = 1;
+                if (levelData.levelState[level] != 2) {
+                    levelData.levelState[level] = 1;
                     PlayerPrefs.SetInt("Level_" + (level + 1), 1); 
                 }
                 if (levelData.levelState[level + 1] != 2) {
