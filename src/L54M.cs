@@ -49,7 +49,7 @@ public class L54M : MonoBehaviour {
 
 		// Lines must be fitted before the shuffle, which only swaps x positions and keeps each
 		// spider's height and line length.
-		upset();
+		shuffle();
 
 		admob.Admob.Instance().initAdmob("ADMOB_BANNER_ID","ADMOB_INTERSTITIAL_ID");
 		admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner,admob.AdPosition.TOP_CENTER,0);
@@ -189,7 +189,7 @@ public class L54M : MonoBehaviour {
 		admob.Admob.Instance().removeBanner();
 	}
 	
-	void upset(){
+	void shuffle(){
 		// Each line is stretched from the top edge down to its spider and centred between them.
 		for(byte i=0;i<4;i++){
 			distance=height*0.005f-spiders[i].transform.position.y;

@@ -1,10 +1,8 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class L56_1 : MonoBehaviour {
 
 	byte state;
-	static Dictionary<string,int> jx;
 
 	public byte State{
 		get{ return state;}

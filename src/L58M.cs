@@ -169,33 +169,33 @@ public class L58M : MonoBehaviour {
 					levelData.levelState[level+1] = 1;
 					PlayerPrefs.SetInt("Level_"+(level+2), 1);
 				}
-				greens[swap(curMapX, curMapY)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
-				greens[swap(curMapX, curMapY)].GetComponent<Image>().enabled = true;
+				greens[cellIndex(curMapX, curMapY)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+				greens[cellIndex(curMapX, curMapY)].GetComponent<Image>().enabled = true;
 			} else {
 				// 若点错，则显示所点图块的行和列，与答案同行或同列的一侧为白色，其余为红色。
 				if (curMapX == mapX) {
 					for (byte i = 0; i < 4; i++) {
-						greens[swap(curMapX, i)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
-						greens[swap(curMapX, i)].GetComponent<Image>().enabled = true;
-						greens[swap(i, curMapY)].GetComponent<Image>().color = new Color32(255, 0, 0, 255);
-						greens[swap(i, curMapY)].GetComponent<Image>().enabled = true;
+						greens[cellIndex(curMapX, i)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+						greens[cellIndex(curMapX, i)].GetComponent<Image>().enabled = true;
+						greens[cellIndex(i, curMapY)].GetComponent<Image>().color = new Color32(255, 0, 0, 255);
+						greens[cellIndex(i, curMapY)].GetComponent<Image>().enabled = true;
 					}
-					greens[swap(curMapX, curMapY)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+					greens[cellIndex(curMapX, curMapY)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 				} else if (curMapY == mapY) {
 					for (byte i = 0; i < 4; i++) {
-						greens[swap(i, curMapY)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
-						greens[swap(i, curMapY)].GetComponent<Image>().enabled = true;
-						greens[swap(curMapX, i)].GetComponent<Image>().color = new Color32(255, 0, 0, 255);
-						greens[swap(curMapX, i)].GetComponent<Image>().enabled = true;
+						greens[cellIndex(i, curMapY)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+						greens[cellIndex(i, curMapY)].GetComponent<Image>().enabled = true;
+						greens[cellIndex(curMapX, i)].GetComponent<Image>().color = new Color32(255, 0, 0, 255);
+						greens[cellIndex(curMapX, i)].GetComponent<Image>().enabled = true;
 					}
-					greens[swap(curMapX, curMapY)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
+					greens[cellIndex(curMapX, curMapY)].GetComponent<Image>().color = new Color32(255, 255, 255, 255);
 				} else {
 					// Neither matches: both the row and the column show red.
 					for (byte i = 0; i < 4; i++) {
-						greens[swap(curMapX, i)].GetComponent<Image>().color = new Color32(255, 0, 0, 255);
-						greens[swap(curMapX, i)].GetComponent<Image>().enabled = true;
-						greens[swap(i, curMapY)].GetComponent<Image>().color = new Color32(255, 0, 0, 255);
-						greens[swap(i, curMapY)].GetComponent<Image>().enabled = true;
+						greens[cellIndex(curMapX, i)].GetComponent<Image>().color = new Color32(255, 0, 0, 255);
+						greens[cellIndex(curMapX, i)].GetComponent<Image>().enabled = true;
+						greens[cellIndex(i, curMapY)].GetComponent<Image>().color = new Color32(255, 0, 0, 255);
+						greens[cellIndex(i, curMapY)].GetComponent<Image>().enabled = true;
 					}
 				}
 				StartCoroutine(wait2(2));
@@ -231,7 +231,7 @@ public class L58M : MonoBehaviour {
 		// Swaps index 0 with a random index 50 times; this assumes 16 tiles. The answer is
 		// whichever tile has a green channel of exactly 1; if several do, the last one wins.
 		for (byte i = 0; i < 50; i++) {
-			byte j = (byte)(Random.Range(0, 16));
+			byte j = (byte)Random.Range(0, 16);
 			color = greens[j].GetComponent<Image>().color;
 			greens[j].GetComponent<Image>().color = greens[0].GetComponent<Image>().color;
 			greens[0].GetComponent<Image>().color = color;
@@ -246,7 +246,7 @@ public class L58M : MonoBehaviour {
 	}
 	
 	// 根据横纵坐标返回图块的索引。
-	int swap(int a, int b) {
+	int cellIndex(int a, int b) {
 		return a*4 + b;
 	}
 	
