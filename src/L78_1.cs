@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Black disc trigger. Once any collider stays inside it, state latches to 1 and the disc stops
@@ -9,7 +8,6 @@ public class L78_1 : MonoBehaviour {
 
     // 是否有彩色圆球碰撞到
     private byte state = 0;
-    static Dictionary<string, int> jz;
 
     public byte State {
         get { return state; }

@@ -1,14 +1,10 @@
 using UnityEngine;
-using System.Collections.Generic;
 
+/// <summary>
+/// Circle trigger. It is green (g = 255) while an ic1–ic8 collider touches it and red (g = 0)
+/// after one leaves. L80M.check reads the green channel.
+/// </summary>
 public class L80_c : MonoBehaviour {
-
-    /// <summary>
-    /// Circle trigger. It is green (g = 255) while an ic1–ic8 collider touches it and red (g = 0)
-    /// after one leaves. L80M.check reads the green channel.
-    /// </summary>
-    static Dictionary<string, int> ka;
-    static Dictionary<string, int> kb;
 
     // 碰撞开始
     void OnTriggerEnter2D(Collider2D other) {
