@@ -46,7 +46,7 @@ public class L63M : MonoBehaviour {
 		UIbar.GetComponent<RectTransform>().sizeDelta = new Vector2(width - 30, 14);
 
 		// Colours must be set before the first tap, since colorButton compares against curPos.
-		upset();
+		shuffle();
 		Admob.Instance().initAdmob("ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX", "ca-app-pub-XXXXXXXXXXXXXXXX/YYYYYYYYYY");
 		Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
 		StartCoroutine(wait(4));
@@ -56,7 +56,7 @@ public class L63M : MonoBehaviour {
 	/// All 24 tiles get one random colour, then one tile gets each channel shifted by 6, e.g. 200
 	/// becomes 194.
 	/// </summary>
-	void upset() {
+	void shuffle() {
 		r = (byte)Random.Range(0, 256);
 		g = (byte)Random.Range(0, 256);
 		b = (byte)Random.Range(0, 256);
@@ -189,7 +189,7 @@ public class L63M : MonoBehaviour {
 			count += 1;
 			if(count == 2) {
 				count = 0;
-				upset();
+				shuffle();
 				StartCoroutine(wait2(2));
 			}
 		}

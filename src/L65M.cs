@@ -70,7 +70,7 @@ public class L65M : MonoBehaviour
 			if (Input.touchCount == 1) {
 				// Every frame with exactly one finger counts; the collider is disabled on the
 				// first hit so the transition starts only once.
-				wp = (Vector3)Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
+				wp = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 				touchPos = new Vector2 (wp.x, wp.y);
 				//如果觸碰到綠色物件
 				if (green.GetComponent<CircleCollider2D> () == Physics2D.OverlapPoint (touchPos)) {

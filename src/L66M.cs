@@ -70,7 +70,7 @@ public class L66M : MonoBehaviour
 			if (Input.touchCount == 1) {
 				// Every frame with exactly one finger counts; the collider is disabled on the
 				// first hit so the transition and ad run only once.
-				wp = (Vector3)Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
+				wp = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 				touchPos = new Vector2 (wp.x, wp.y);
 				//如果觸碰到綠色物件
 				if (green.GetComponent<CircleCollider2D> () == Physics2D.OverlapPoint (touchPos)) {
@@ -107,7 +107,7 @@ public class L66M : MonoBehaviour
 		} else {
 			//觸控偵測
 			if (Input.touchCount == 1) {
-				wp = (Vector3)Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
+				wp = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 				touchPos = new Vector2 (wp.x, wp.y);
 				//如果沒上鎖且觸碰到白色兔子物件
 				if (!isLock && white.GetComponent<BoxCollider2D> () == Physics2D.OverlapPoint (touchPos)) {

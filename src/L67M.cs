@@ -62,7 +62,7 @@ public class L67M : MonoBehaviour {
 			//如果過關
 			//觸控偵測
 			if (Input.touchCount == 1) {
-				wp = (Vector3)Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
+				wp = Camera.main.ScreenToWorldPoint (Input.GetTouch (0).position);
 				touchPos = new Vector2 (wp.x, wp.y);
 				//如果觸碰到綠色物件
 				if (green.GetComponent<CircleCollider2D> () == Physics2D.OverlapPoint (touchPos)) {

@@ -7,14 +7,14 @@ using UnityEngine;
 public class L69_l : MonoBehaviour {
 	private byte state;
 	public byte State{get{return state;}}
-	private byte ac;
+	private byte soundPlayed;
 
 	private void OnTriggerStay2D(Collider2D other) {
-		// ac makes the sound play once per contact instead of every physics step the overlap
+		// soundPlayed makes the sound play once per contact instead of every physics step the overlap
 		// lasts.
-		if (ac == 0) {
+		if (soundPlayed == 0) {
 			GetComponent<AudioSource>().Play();
-			ac = 1;
+			soundPlayed = 1;
 		}
 		// Colliders with other names still trigger the sound but leave the state unchanged.
 		switch(other.name) {
@@ -42,6 +42,6 @@ public class L69_l : MonoBehaviour {
 		if (other.enabled)
 			other.gameObject.GetComponent<SpriteRenderer>().enabled = false;
 		state = 0;
-		ac = 0;
+		soundPlayed = 0;
 	}
 }

@@ -17,7 +17,7 @@ public class L72M : MonoBehaviour
     private bool isGuoguan;
     private Vector3 wp;
     private Vector2 touchPos;
-    private Vector3 butt;
+    private Vector3 position;
     private admob.Admob ad;
     public Camera mainCamera;
     public GameObject backGround;
@@ -48,7 +48,7 @@ public class L72M : MonoBehaviour
         menu.transform.position = new Vector3(-width / 50, 0, 0);
         UIbar.GetComponent<RectTransform>().sizeDelta = new Vector2(width - 30, 14);
 
-        upset();
+        shuffle();
 
         admob.Admob.Instance().initAdmob("YOUR_ADMOB_BANNER_ID", "YOUR_ADMOB_INTERSTITIAL_ID");
         admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
@@ -61,7 +61,7 @@ public class L72M : MonoBehaviour
         }
     }
 
-    private void upset()
+    private void shuffle()
     {
         // Only the first 14 buttons start the swaps, but each swap can reach any button, so the
         // whole layout is shuffled.
@@ -71,9 +71,9 @@ public class L72M : MonoBehaviour
             // first 14. If the button count changes, this bound must change with it.
             number = (byte)Random.Range(0, 28);
 
-            butt = buttons[i].transform.position;
+            position = buttons[i].transform.position;
             buttons[i].transform.position = buttons[number].transform.position;
-            buttons[number].transform.position = butt;
+            buttons[number].transform.position = position;
         }
     }
 

@@ -49,7 +49,7 @@ public class L76M : MonoBehaviour
         UIbar.GetComponent<RectTransform>().sizeDelta = new Vector2(width - 30, 14);
 
         // Shuffle the buttons, then show them for 1 second before taking input.
-        upset();
+        shuffle();
         /*    GoogleAdmob   */
         Admob.Instance().initAdmob("YOUR_BANNER_AD_UNIT_ID", "YOUR_INTERSTITIAL_AD_UNIT_ID");
         Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
@@ -60,7 +60,7 @@ public class L76M : MonoBehaviour
             ad.loadInterstitial();
         }
     }
-    private void upset()
+    private void shuffle()
     {
         // Each of the first eight buttons swaps places with a random button from 0 to 27;
         // Random.Range with ints excludes 28, so butts[28] and butts[29] never move. The swaps
@@ -290,7 +290,7 @@ public class L76M : MonoBehaviour
                     {
                         butts[i].GetComponent<Image>().color = new Color32(0, 255, 0, 255);
                     }
-                    upset();
+                    shuffle();
                 }
                 break;
         }	

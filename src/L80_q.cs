@@ -55,41 +55,41 @@ public class L80_q : MonoBehaviour {
                     //判断是否需要推动图标
                     if (qePos % 5 < 3 && map[qePos / 5, qePos % 5 + 2] == 0 && map[qePos / 5, qePos % 5 + 1] == 1) {
                         transform.Translate(1, 0, 0, Space.World);
-                        qePos = swap(qePos / 5, qePos % 5 + 1);
+                        qePos = cellIndex(qePos / 5, qePos % 5 + 1);
                         state = flag;
                     } else if (qePos % 5 < 4 && map[qePos / 5, qePos % 5 + 1] == 0) {
                         transform.Translate(1, 0, 0, Space.World);
-                        qePos = swap(qePos / 5, qePos % 5 + 1);
+                        qePos = cellIndex(qePos / 5, qePos % 5 + 1);
                     }
                     break;
                     case 2:
                     if (qePos % 5 > 1 && map[qePos / 5, qePos % 5 - 2] == 0 && map[qePos / 5, qePos % 5 - 1] == 1) {
                         transform.Translate(-1, 0, 0, Space.World);
-                        qePos = swap(qePos / 5, qePos % 5 - 1);
+                        qePos = cellIndex(qePos / 5, qePos % 5 - 1);
                         state = flag;
                     } else if (qePos % 5 > 0 && map[qePos / 5, qePos % 5 - 1] == 0) {
                         transform.Translate(-1, 0, 0, Space.World);
-                        qePos = swap(qePos / 5, qePos % 5 - 1);
+                        qePos = cellIndex(qePos / 5, qePos % 5 - 1);
                     }
                     break;
                     case 3:
                     if (qePos / 5 > 1 && map[qePos / 5 - 2, qePos % 5] == 0 && map[qePos / 5 - 1, qePos % 5] == 1) {
                         transform.Translate(0, 1, 0, Space.World);
-                        qePos = swap(qePos / 5 - 1, qePos % 5);
+                        qePos = cellIndex(qePos / 5 - 1, qePos % 5);
                         state = flag;
                     } else if (qePos / 5 > 0 && map[qePos / 5 - 1, qePos % 5] == 0) {
                         transform.Translate(0, 1, 0, Space.World);
-                        qePos = swap(qePos / 5 - 1, qePos % 5);
+                        qePos = cellIndex(qePos / 5 - 1, qePos % 5);
                     }
                     break;
                     case 4:
                     if (qePos / 5 < 3 && map[qePos / 5 + 2, qePos % 5] == 0 && map[qePos / 5 + 1, qePos % 5] == 1) {
                         transform.Translate(0, -1, 0, Space.World);
-                        qePos = swap(qePos / 5 + 1, qePos % 5);
+                        qePos = cellIndex(qePos / 5 + 1, qePos % 5);
                         state = flag;
                     } else if (qePos / 5 < 4 && map[qePos / 5 + 1, qePos % 5] == 0) {
                         transform.Translate(0, -1, 0, Space.World);
-                        qePos = swap(qePos / 5 + 1, qePos % 5);
+                        qePos = cellIndex(qePos / 5 + 1, qePos % 5);
                     }
                     break;
                 }
@@ -168,7 +168,7 @@ public class L80_q : MonoBehaviour {
     }
 
     //二维坐标转一维下标
-    private int swap(int a, int b) {
+    private int cellIndex(int a, int b) {
         // Row-major index, e.g. row 2, column 3 gives 13.
         return a * 5 + b;
     }
