@@ -51,7 +51,7 @@ public class L87M : MonoBehaviour {
 		UIbar.GetComponent<RectTransform>().sizeDelta=new Vector2(width-30,14);
 
 		// Sets a random direction and starting turn before play begins.
-		upset();
+		shuffle();
 
 		admob.Admob.Instance().initAdmob("YOUR_BANNER_AD_UNIT_ID","YOUR_INTERSTITIAL_AD_UNIT_ID");
 		admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner,admob.AdPosition.TOP_CENTER,0);
@@ -168,7 +168,7 @@ public class L87M : MonoBehaviour {
 
 				}else{
 					count=0;
-					upset();
+					shuffle();
 				}
 				break;
 			}
@@ -185,7 +185,7 @@ public class L87M : MonoBehaviour {
 
 				}else{
 					count=0;
-					upset();
+					shuffle();
 				}
 				break;
 			}
@@ -218,7 +218,7 @@ public class L87M : MonoBehaviour {
 		admob.Admob.Instance().removeBanner();
 	}
 
-	void upset(){
+	void shuffle(){
 		buttons.transform.rotation=Quaternion.Euler(0,0,0);
 		col.transform.rotation=Quaternion.Euler(0,0,0);
 		// Random.Range on ints excludes the upper bound: flag is 0 or 1 and number 1 to 4.

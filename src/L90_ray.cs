@@ -6,7 +6,7 @@ public class L90_ray : MonoBehaviour {
     /// Slot 0 holds "r2", slot 1 "r3", slot 2 "r4" and slot 3 "r5"; each name fills only its own
     /// slot.
     /// </summary>
-    private UnityEngine.GameObject[] others = new GameObject[4];
+    private GameObject[] others = new GameObject[4];
     private byte state;
 
     void Start()

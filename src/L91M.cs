@@ -30,7 +30,6 @@ public class L91M : MonoBehaviour {
 	public UnityEngine.UI.Text text;
 	private Vector3 wp;
     private Vector2 touchPos;
-	private Sprite sprite;
 
 	void Start () {
 		level = 91;

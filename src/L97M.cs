@@ -45,10 +45,10 @@ public class L97M : MonoBehaviour {
 		transition.transform.localScale = new Vector3 (width / 350, height / 640, 1);
 		// Slides the transition cover off to the right over 2 seconds to reveal the scene.
 		iTween.MoveTo (transition, new Vector3 (width / 80, 0, 0), 2);
-		menuBack.GetComponent<RectTransform> ().sizeDelta = new Vector2 ((width + 200), (height + 200));
+		menuBack.GetComponent<RectTransform> ().sizeDelta = new Vector2 (width + 200, height + 200);
 		// Parks the menu off-screen to the left; setButton slides it to the origin and back here.
 		menu.transform.position = new Vector3 (-width / 50, 0, 0);
-		UIbar.GetComponent<RectTransform> ().sizeDelta = new Vector2 ((width - 30), 14);
+		UIbar.GetComponent<RectTransform> ().sizeDelta = new Vector2 (width - 30, 14);
 		admob.Admob.Instance ().initAdmob ("ADMOB_BANNER_UNIT_ID",
 			"ADMOB_INTERSTITIAL_UNIT_ID");
 		admob.Admob.Instance ().showBannerRelative (admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);

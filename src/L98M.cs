@@ -44,9 +44,9 @@ public class L98M : MonoBehaviour {
 		backGround.transform.localScale = new Vector3 (width / 384, height / 640, 1);
 		transition.transform.localScale = new Vector3 (width / 350, height / 640, 1);
 		iTween.MoveTo (transition, new Vector3 (width / 80, 0, 0), 2);
-		menuBack.GetComponent<RectTransform> ().sizeDelta = new Vector2 ((width + 200), (height + 200));
+		menuBack.GetComponent<RectTransform> ().sizeDelta = new Vector2 (width + 200, height + 200);
 		menu.transform.position = new Vector3 (-width / 50, 0, 0);
-		UIbar.GetComponent<RectTransform> ().sizeDelta = new Vector2 ((width - 30), 14);
+		UIbar.GetComponent<RectTransform> ().sizeDelta = new Vector2 (width - 30, 14);
 		admob.Admob.Instance ().initAdmob ("ADMOB_BANNER_UNIT_ID",
 			"ADMOB_INTERSTITIAL_UNIT_ID");
 		admob.Admob.Instance ().showBannerRelative (admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);

@@ -447,7 +447,7 @@ public class L84_n:MonoBehaviour
 		for(byte i = 0;i < 9;i ++)
 		{
 			//生成随机数
-			byte a = (byte)(UnityEngine.Random.Range(0,10));
+			byte a = (byte)Random.Range(0,10);
 			//数字文本为随机数
 			texts[i].text = a.ToString();
 			switch(i)
