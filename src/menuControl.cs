@@ -9,7 +9,7 @@ using System.Collections.Generic;
 /// </summary>
 public class menuControl : MonoBehaviour
 {
-    int flag = 1;
+    int page = 1;
     float height;
     float width;
     float lastInvokeTime;
@@ -88,8 +88,8 @@ public class menuControl : MonoBehaviour
                     //音をならす
                     transform.GetComponent<AudioSource>().clip = ac[1];
                     transform.GetComponent<AudioSource>().Play();
-                    // flag is the 1-based page number, so menu[flag-1] is the page on screen.
-                    iTween.MoveTo(menu[flag-1],new Vector3(0f,0f,0f),0.2f);
+                    // page is the 1-based page number, so menu[page-1] is the page on screen.
+                    iTween.MoveTo(menu[page-1],new Vector3(0f,0f,0f),0.2f);
                     iTween.MoveTo(LR, new Vector3(0f , -height * 0.005f + 1.5f, 0f), 0.2f);
                     iTween.MoveTo(levels, new Vector3(-width * 0.005f - 5f, 0f, 0f), 0.2f);
                     break;
@@ -112,22 +112,22 @@ public class menuControl : MonoBehaviour
                     touchMov = Input.GetTouch(0).deltaPosition;
                     // The page on screen moves with its neighbours. The first page has no left one
                     // and the last has no right one, which keeps the indices inside 0 to 4.
-                    switch (flag)
+                    switch (page)
                     {
                         case 1:
-                            menu[flag - 1].transform.Translate(touchMov.x * 0.02f, 0, 0);
-                            menu[flag].transform.Translate(touchMov.x * 0.02f, 0, 0);
+                            menu[page - 1].transform.Translate(touchMov.x * 0.02f, 0, 0);
+                            menu[page].transform.Translate(touchMov.x * 0.02f, 0, 0);
                             break;
                         case 2:
                         case 3:
                         case 4:
-                            menu[flag - 2].transform.Translate(touchMov.x * 0.02f, 0, 0);
-                            menu[flag - 1].transform.Translate(touchMov.x * 0.02f, 0, 0);
-                            menu[flag].transform.Translate(touchMov.x * 0.02f, 0, 0);
+                            menu[page - 2].transform.Translate(touchMov.x * 0.02f, 0, 0);
+                            menu[page - 1].transform.Translate(touchMov.x * 0.02f, 0, 0);
+                            menu[page].transform.Translate(touchMov.x * 0.02f, 0, 0);
                             break;
                         case 5:
-                            menu[flag - 2].transform.Translate(touchMov.x * 0.02f, 0, 0);
-                            menu[flag - 1].transform.Translate(touchMov.x * 0.02f, 0, 0);
+                            menu[page - 2].transform.Translate(touchMov.x * 0.02f, 0, 0);
+                            menu[page - 1].transform.Translate(touchMov.x * 0.02f, 0, 0);
                             break;
                     }
                 }
@@ -140,27 +140,27 @@ public class menuControl : MonoBehaviour
                     // 1 in 0.1 s gives 10, which is over 8, so it counts as a flick. A slower
                     // release needs more than 1.5 units of offset to change page; otherwise flagLR
                     // 3 or 4 snaps the pages back.
-                    if (menu[flag - 1].transform.position.x / (Time.time - lastInvokeTime) > 8)
+                    if (menu[page - 1].transform.position.x / (Time.time - lastInvokeTime) > 8)
                     {
                         flagLR = 2;
                     }
-                    else if (menu[flag - 1].transform.position.x / (Time.time - lastInvokeTime) < -8)
+                    else if (menu[page - 1].transform.position.x / (Time.time - lastInvokeTime) < -8)
                     {
                         flagLR = 1;
                     }
-                    else if (menu[flag - 1].transform.position.x > 1.5)
+                    else if (menu[page - 1].transform.position.x > 1.5)
                     {
                         flagLR = 2;
                     }
-                    else if (menu[flag - 1].transform.position.x < -1.5)
+                    else if (menu[page - 1].transform.position.x < -1.5)
                     {
                         flagLR = 1;
                     }
-                    else if (menu[flag - 1].transform.position.x > 0f)
+                    else if (menu[page - 1].transform.position.x > 0f)
                     {
                         flagLR = 3;
                     }
-                    else if (menu[flag - 1].transform.position.x < 0)
+                    else if (menu[page - 1].transform.position.x < 0)
                     {
                         flagLR = 4;
                     }
@@ -170,67 +170,67 @@ public class menuControl : MonoBehaviour
                     switch (flagLR)
                     {
                         case 1:
-                            if (flag == 5)
+                            if (page == 5)
                             {
-                                iTween.MoveTo(menu[flag - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 1], new Vector3(0, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 1], new Vector3(0, 0, 0), 0.2f);
                             }
                             else
                             {
-                                iTween.MoveTo(menu[flag - 1], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag], new Vector3(0, 0, 0), 0.2f);
-                                // flag changes only after the tweens, because they index by the
+                                iTween.MoveTo(menu[page - 1], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page], new Vector3(0, 0, 0), 0.2f);
+                                // page changes only after the tweens, because they index by the
                                 // old page.
-                                flag++;
+                                page++;
                             }
                             break;
                         case 2:
-                            if (flag == 1)
+                            if (page == 1)
                             {
-                                iTween.MoveTo(menu[flag], new Vector3(width*0.005f+3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 1], new Vector3(0, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page], new Vector3(width*0.005f+3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 1], new Vector3(0, 0, 0), 0.2f);
                             }
                             else
                             {
-                                iTween.MoveTo(menu[flag - 1], new Vector3(width*0.005f+3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 2], new Vector3(0, 0, 0), 0.2f);
-                                flag--;
+                                iTween.MoveTo(menu[page - 1], new Vector3(width*0.005f+3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 2], new Vector3(0, 0, 0), 0.2f);
+                                page--;
                             }
                             break;
                         case 3:
-                            if (flag == 1)
+                            if (page == 1)
                             {
-                                iTween.MoveTo(menu[flag], new Vector3(width*0.005f+3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 1], new Vector3(0, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page], new Vector3(width*0.005f+3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 1], new Vector3(0, 0, 0), 0.2f);
                             }
-                            else if (flag == 5)
+                            else if (page == 5)
                             {
-                                iTween.MoveTo(menu[flag - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 1], new Vector3(0, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 1], new Vector3(0, 0, 0), 0.2f);
                             }
                             else
                             {
-                                iTween.MoveTo(menu[flag - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 1], new Vector3(0, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag], new Vector3(width*0.005f+3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 1], new Vector3(0, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page], new Vector3(width*0.005f+3, 0, 0), 0.2f);
                             }
                             break;
                         case 4:
-                            if (flag == 5)
+                            if (page == 5)
                             {
-                                iTween.MoveTo(menu[flag - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 1], new Vector3(0, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 1], new Vector3(0, 0, 0), 0.2f);
                             }
-                            else if (flag == 1)
+                            else if (page == 1)
                             {
-                                iTween.MoveTo(menu[flag], new Vector3(width*0.005f+3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 1], new Vector3(0, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page], new Vector3(width*0.005f+3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 1], new Vector3(0, 0, 0), 0.2f);
                             }
                             else
                             {
-                                iTween.MoveTo(menu[flag - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag - 1], new Vector3(0, 0, 0), 0.2f);
-                                iTween.MoveTo(menu[flag], new Vector3(width*0.005f+3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 2], new Vector3(-width*0.005f-3, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page - 1], new Vector3(0, 0, 0), 0.2f);
+                                iTween.MoveTo(menu[page], new Vector3(width*0.005f+3, 0, 0), 0.2f);
                             }
                             break;
                     }
@@ -266,7 +266,7 @@ public class menuControl : MonoBehaviour
 			//音をならす
 			transform.GetComponent<AudioSource> ().clip = ac [1];
 			transform.GetComponent<AudioSource>().Play();
-			iTween.MoveTo(menu[flag-1],new Vector3(0,0,0),0.2f);
+			iTween.MoveTo(menu[page-1],new Vector3(0,0,0),0.2f);
 			iTween.MoveTo(LR, new Vector3(0, -height*0.005f+1.5f, 0),0.2f);
 			iTween.MoveTo(levels, new Vector3(-width*0.005f-5, 0, 0),0.2f);
 			break;
@@ -300,7 +300,7 @@ public class menuControl : MonoBehaviour
             screenState = 2;
 		    // The same twenty buttons are refilled for the current page: page p shows levelState
 		    // indices (p-1)*20 to p*20-1.
-		    switch(flag)
+		    switch(page)
 		    {
 			    case 1:
 					for(int i = 0; i < 20;i++)
@@ -435,7 +435,7 @@ public class menuControl : MonoBehaviour
 		}
 		// The current page and the arrows drop below the bottom edge while the grid moves to the
 		// centre.
-		iTween.MoveTo(menu[flag-1], new Vector3(0f, -height*0.01f-3 , 0f), 0.2f);
+		iTween.MoveTo(menu[page-1], new Vector3(0f, -height*0.01f-3 , 0f), 0.2f);
 		iTween.MoveTo(LR, new Vector3(0f, -height*0.01f-3 , 0f), 0.2f);
 		iTween.MoveTo(levels, new Vector3(0, 0, 0),0.2f);
 	}
@@ -460,27 +460,27 @@ public class menuControl : MonoBehaviour
 	{
 		// One second matches the transition's slide time.
 		yield return new WaitForSeconds(1);
-		// Each branch adds (flag-1)*20 to num: 10+10 for page 2's neighbour, 30+10 = 40 for page
+		// Each branch adds (page-1)*20 to num: 10+10 for page 2's neighbour, 30+10 = 40 for page
 		// 3, 15*4 = 60 for page 4 and 16*5 = 80 for page 5. So page 3 with num 5 loads Level_45.
-		if(flag ==1)
+		if(page ==1)
 		{
 			 Application.LoadLevel("Level_"+num);
 		}
-		else if(flag == 2)
+		else if(page == 2)
 		{
-			Application.LoadLevel("Level_"+(flag*10+num));
+			Application.LoadLevel("Level_"+(page*10+num));
 		}
-		else if(flag == 3)
+		else if(page == 3)
 		{
-			Application.LoadLevel("Level_"+(flag*10+10+num));
+			Application.LoadLevel("Level_"+(page*10+10+num));
 		}
-		else if(flag == 4)
+		else if(page == 4)
 		{
-			Application.LoadLevel("Level_"+(flag*15+num));
+			Application.LoadLevel("Level_"+(page*15+num));
 		}	
-		else if(flag == 5)
+		else if(page == 5)
 		{
-			Application.LoadLevel("Level_"+(flag*16+num));
+			Application.LoadLevel("Level_"+(page*16+num));
 		}	
 	}
 }
