@@ -29,7 +29,7 @@ public class start : MonoBehaviour
 		}
 		else if(PlayerPrefs.GetInt("Start") == 1)
 		{
-			BoxCollider2D coll=  GetComponent<BoxCollider2D>() as BoxCollider2D;
+			BoxCollider2D coll=  GetComponent<BoxCollider2D>();
 			coll.isTrigger = false;
 			
 			CircleCollider2D addcoll = GetComponent<CircleCollider2D>();
@@ -46,9 +46,9 @@ public class start : MonoBehaviour
 	{
 		if(PlayerPrefs.GetInt("Start") == 0 && Input.touchCount == 1 )
 		{
-			Vector3 muscestate = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
-			Vector2 muscestate2 = new Vector2(muscestate.x,muscestate.y);
-			if(Physics2D.OverlapPoint(muscestate2))
+			Vector3 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+			Vector2 touchPos = new Vector2(wp.x,wp.y);
+			if(Physics2D.OverlapPoint(touchPos))
 			{
                 if (!transform.GetComponent<AudioSource>().isPlaying)
                 {
