@@ -12,7 +12,7 @@ public class L12M : MonoBehaviour {
 	private byte level;
 	private bool isSet = false;
 	private bool isGuoguan = false;
-    private admob.Admob ad;
+    private Admob ad;
 
 	private Vector3 wp;
 	private Vector2 touchPos;

@@ -16,7 +16,7 @@ public class L18M : MonoBehaviour {
 	bool isGuoguan;
 	Vector3 wp;
 	Vector2 touchPos;
-	admob.Admob ad;
+	Admob ad;
 	public Camera mainCamera;
 	public GameObject backGround;
 	public GameObject transition;

@@ -18,7 +18,7 @@ public class L4M : MonoBehaviour
 	private Vector3 wp2;
 	private Vector2 touchPos2;
 	private byte level;
-	private admob.Admob ad;
+	private Admob ad;
 	public Camera mainCamera;
 	public GameObject backGround;
 	public GameObject transition;
@@ -43,10 +43,10 @@ public class L4M : MonoBehaviour
 		menuBack.GetComponent<RectTransform>().sizeDelta = new Vector2(width + 200, height + 200);
 		menu.transform.position=new Vector3(-width*0.02f,0,0);
 		UIbar.GetComponent<RectTransform>().sizeDelta = new Vector2(width-30 , 14);
-		admob.Admob.Instance().initAdmob("ca-app-pub-0000000000000000/0000000000","ca-app-pub-0000000000000000/1111111111");
-		admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+		Admob.Instance().initAdmob("ca-app-pub-0000000000000000/0000000000","ca-app-pub-0000000000000000/1111111111");
+		Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 		StartCoroutine(wait(4));
-		ad = admob.Admob.Instance();
+		ad = Admob.Instance();
 		// Loads the interstitial early so it may be ready when the level is cleared; it is shown
 		// only if ready, never waited for.
 		if (!ad.isInterstitialReady()) { ad.loadInterstitial(); }
@@ -104,14 +104,14 @@ public class L4M : MonoBehaviour
 				isSet = true;
 				iTween.MoveTo(menu, new Vector3(0, 0, 0), 1.0f);
 				iTween.RotateTo(set_button, new Vector3(0, 0, 90), 1.0f);
-				admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+				Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 			}
 			else
 			{
 				isSet = false;
 				iTween.MoveTo(menu, new Vector3(-width * 0.02f, 0, 0), 1.0f);
 				iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
-				admob.Admob.Instance().removeBanner();
+				Admob.Instance().removeBanner();
 			}
 		}
 	}
@@ -125,14 +125,14 @@ public class L4M : MonoBehaviour
 			isSet = true;
 			iTween.MoveTo(menu, new Vector3(0, 0, 0), 1.0f);
 			iTween.RotateTo(set_button, new Vector3(0, 0, 90), 1.0f);
-			admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+			Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 		}
 		else
 		{
 			isSet = false;
 			iTween.MoveTo(menu, new Vector3(-width*0.02f, 0, 0), 1.0f);
 			iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
-			admob.Admob.Instance().removeBanner();
+			Admob.Instance().removeBanner();
 		}
 	}
 	public void menuButton(int num)
@@ -167,7 +167,7 @@ public class L4M : MonoBehaviour
 			break;
 		}		     
 		}
-		admob.Admob.Instance().removeBanner();
+		Admob.Instance().removeBanner();
 	}
 	IEnumerator wait(int num)
 	{
@@ -196,7 +196,7 @@ public class L4M : MonoBehaviour
 		case 4:
 		{
 			yield return new WaitForSeconds(7f);
-			if (!isSet) admob.Admob.Instance().removeBanner();
+			if (!isSet) Admob.Instance().removeBanner();
 			break;
 		}
 		}

@@ -45,8 +45,8 @@ public class L5M : MonoBehaviour
 		menuBack.GetComponent<RectTransform>().sizeDelta = new Vector2(width + 200, height + 200);
 		menu.transform.position=new Vector3(-width*0.02f,0,0);
 		UIbar.GetComponent<RectTransform>().sizeDelta = new Vector2(width-30 , 14);
-		admob.Admob.Instance().initAdmob("ca-app-pub-0000000000000000/0000000000","ca-app-pub-0000000000000000/1111111111");
-		admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+		Admob.Instance().initAdmob("ca-app-pub-0000000000000000/0000000000","ca-app-pub-0000000000000000/1111111111");
+		Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 		StartCoroutine(wait(4));
 	}
 	
@@ -98,7 +98,7 @@ public class L5M : MonoBehaviour
 				key_Button.interactable = false;
 				iTween.MoveTo(menu, new Vector3(0, 0, 0), 1.0f);
 				iTween.RotateTo(set_button, new Vector3(0, 0, 90), 1.0f);
-				admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+				Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 			}
 			else
 			{
@@ -106,7 +106,7 @@ public class L5M : MonoBehaviour
 				key_Button.interactable = !isGuoguan;
 				iTween.MoveTo(menu, new Vector3(-width * 0.02f, 0, 0), 1.0f);
 				iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
-				admob.Admob.Instance().removeBanner();
+				Admob.Instance().removeBanner();
 			}
 		}
 	}
@@ -121,7 +121,7 @@ public class L5M : MonoBehaviour
 			key_Button.interactable = false;
 			iTween.MoveTo(menu, new Vector3(0, 0, 0), 1.0f);
 			iTween.RotateTo(set_button, new Vector3(0, 0, 90), 1.0f);
-			admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+			Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 		}
 		else
 		{
@@ -129,7 +129,7 @@ public class L5M : MonoBehaviour
 			key_Button.interactable = !isGuoguan;
 			iTween.MoveTo(menu, new Vector3(-width*0.02f, 0, 0), 1.0f);
 			iTween.RotateTo(set_button, new Vector3(0, 0, -90), 1.0f);
-			admob.Admob.Instance().removeBanner();
+			Admob.Instance().removeBanner();
 		}
 	}
 	public void keyButton()
@@ -182,7 +182,7 @@ public class L5M : MonoBehaviour
 				break;
 			}		     
 		}
-		admob.Admob.Instance().removeBanner();
+		Admob.Instance().removeBanner();
 	}
 	IEnumerator wait(int num)
 	{
@@ -209,7 +209,7 @@ public class L5M : MonoBehaviour
 		case 4:
 			{
 				yield return new WaitForSeconds(7f);
-				if (!isSet) admob.Admob.Instance().removeBanner();
+				if (!isSet) Admob.Instance().removeBanner();
 				break;
 			}
 		}
