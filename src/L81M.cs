@@ -44,8 +44,8 @@ public class L81M : MonoBehaviour {
         menuBack.GetComponent<RectTransform>().sizeDelta = new Vector2(width + 200.0f, height + 200.0f);
         menu.transform.position = new Vector3(-width / 50.0f, 0f, 0f);
         UIbar.GetComponent<RectTransform>().sizeDelta = new Vector2(width - 30.0f, 14.0f);
-        admob.Admob.Instance().initAdmob("YOUR_BANNER_AD_UNIT_ID", "YOUR_INTERSTITIAL_AD_UNIT_ID");
-        admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+        Admob.Instance().initAdmob("YOUR_BANNER_AD_UNIT_ID", "YOUR_INTERSTITIAL_AD_UNIT_ID");
+        Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
         // Removes the opening banner after 1 plus 7 seconds.
         StartCoroutine(wait(4));
     }
@@ -125,13 +125,13 @@ public class L81M : MonoBehaviour {
                 key_button.interactable = false;
                 iTween.MoveTo(menu, new Vector3(0, 0, 0), 1.0f);
                 iTween.RotateTo(set_button, new Vector3(0, 0, 90f), 1.0f);
-                admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+                Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
             } else {
                 isSet = false;
                 key_button.interactable = true;
                 iTween.MoveTo(menu, new Vector3(-width / 50.0f, 0, 0), 1.0f);
                 iTween.RotateTo(set_button, new Vector3(0, 0, -90f), 1.0f);
-                admob.Admob.Instance().removeBanner();
+                Admob.Instance().removeBanner();
             }
         }
     }
@@ -145,13 +145,13 @@ public class L81M : MonoBehaviour {
             key_button.interactable = false;
             iTween.MoveTo(menu, new Vector3(0, 0, 0), 1.0f);
             iTween.RotateTo(set_button, new Vector3(0, 0, 90f), 1.0f);
-            admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+            Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
         } else {
             isSet = false;
             key_button.interactable = true;
             iTween.MoveTo(menu, new Vector3(-width / 50.0f, 0, 0), 1.0f);
             iTween.RotateTo(set_button, new Vector3(0, 0, -90f), 1.0f);
-            admob.Admob.Instance().removeBanner();
+            Admob.Instance().removeBanner();
         }
     }
 
@@ -180,7 +180,7 @@ public class L81M : MonoBehaviour {
             break;
         }
         //关闭admob横幅
-        admob.Admob.Instance().removeBanner();
+        Admob.Instance().removeBanner();
     }
     //条码按钮绑定方法
     public void keyButton() {
@@ -217,7 +217,7 @@ public class L81M : MonoBehaviour {
             //广告触发等待
             case 4:
             yield return new WaitForSeconds(7f);
-            if (!isSet) admob.Admob.Instance().removeBanner();
+            if (!isSet) Admob.Instance().removeBanner();
             break;
         }
     }

@@ -37,8 +37,8 @@ public class L82M : MonoBehaviour {
         menuBack.GetComponent<RectTransform>().sizeDelta = new Vector2(width + 200.0f, height + 200.0f);
         menu.transform.position = new Vector3(-width / 50.0f, 0f, 0f);
         UIbar.GetComponent<RectTransform>().sizeDelta = new Vector2(width - 30.0f, 14.0f);
-        admob.Admob.Instance().initAdmob("YOUR_BANNER_AD_UNIT_ID", "YOUR_INTERSTITIAL_AD_UNIT_ID");
-        admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+        Admob.Instance().initAdmob("YOUR_BANNER_AD_UNIT_ID", "YOUR_INTERSTITIAL_AD_UNIT_ID");
+        Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
         StartCoroutine(wait(4));
         // The interstitial is loaded early so it can be shown when leaving the level.
         ad = Admob.Instance();
@@ -114,12 +114,12 @@ public class L82M : MonoBehaviour {
                 isSet = true;
                 iTween.MoveTo(menu, new Vector3(0, 0, 0), 1.0f);
                 iTween.RotateTo(set_button, new Vector3(0, 0, 90f), 1.0f);
-                admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+                Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
             } else {
                 isSet = false;
                 iTween.MoveTo(menu, new Vector3(-width / 50.0f, 0, 0), 1.0f);
                 iTween.RotateTo(set_button, new Vector3(0, 0, -90f), 1.0f);
-                admob.Admob.Instance().removeBanner();
+                Admob.Instance().removeBanner();
             }
         }
     }
@@ -132,12 +132,12 @@ public class L82M : MonoBehaviour {
             isSet = true;
             iTween.MoveTo(menu, new Vector3(0, 0, 0), 1.0f);
             iTween.RotateTo(set_button, new Vector3(0, 0, 90f), 1.0f);
-            admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+            Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
         } else {
             isSet = false;
             iTween.MoveTo(menu, new Vector3(-width / 50.0f, 0, 0), 1.0f);
             iTween.RotateTo(set_button, new Vector3(0, 0, -90f), 1.0f);
-            admob.Admob.Instance().removeBanner();
+            Admob.Instance().removeBanner();
         }
     }
 
@@ -165,7 +165,7 @@ public class L82M : MonoBehaviour {
             break;
         }
         //关闭admob横幅
-        admob.Admob.Instance().removeBanner();
+        Admob.Instance().removeBanner();
     }
     //转场等待协程
     IEnumerator wait(int num) {
@@ -185,7 +185,7 @@ public class L82M : MonoBehaviour {
             //广告触发等待
             case 4:
             yield return new WaitForSeconds(7f);
-            if (!isSet) admob.Admob.Instance().removeBanner();
+            if (!isSet) Admob.Instance().removeBanner();
             break;
         }
     }

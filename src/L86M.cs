@@ -25,7 +25,7 @@ public class L86M : MonoBehaviour {
 	bool isSet;
 	Vector3 wp;
 	Vector2 touchPos;
-	admob.Admob ad;
+	Admob ad;
 
 	void Start () {
 		level=86;
@@ -43,12 +43,12 @@ public class L86M : MonoBehaviour {
 		//UIbar大小
 		UIbar.GetComponent<RectTransform>().sizeDelta=new Vector2(width-30,14);
 
-		admob.Admob.Instance().initAdmob("YOUR_BANNER_AD_UNIT_ID","YOUR_INTERSTITIAL_AD_UNIT_ID");
-		admob.Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
+		Admob.Instance().initAdmob("YOUR_BANNER_AD_UNIT_ID","YOUR_INTERSTITIAL_AD_UNIT_ID");
+		Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
 
 		//广告
 		StartCoroutine(wait(4));
-		ad=admob.Admob.Instance();
+		ad=Admob.Instance();
 		if(!ad.isInterstitialReady()){
 			ad.loadInterstitial();
 		}
@@ -106,13 +106,13 @@ public class L86M : MonoBehaviour {
 				key_button.interactable=false;
 				iTween.MoveTo(menu,new Vector3(0,0,0),1);
 				iTween.RotateTo(set_button,new Vector3(0,0,90),1);
-				admob.Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
+				Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
 			}else{
 				isSet=false;
 				key_button.interactable=!isGuoguan;
 				iTween.MoveTo(menu,new Vector3(-width/50,0,0),1);
 				iTween.RotateTo(set_button,new Vector3(0,0,-90),1);
-				admob.Admob.Instance().removeBanner();
+				Admob.Instance().removeBanner();
 			}
 		}
 	}
@@ -125,13 +125,13 @@ public class L86M : MonoBehaviour {
 			key_button.interactable=false;
 			iTween.MoveTo(menu,new Vector3(0,0,0),1);
 			iTween.RotateTo(set_button,new Vector3(0,0,90),1);
-			admob.Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
+			Admob.Instance().showBannerRelative(AdSize.Banner,AdPosition.TOP_CENTER,0);
 		}else{
 			isSet=false;
 			key_button.interactable=!isGuoguan;
 			iTween.MoveTo(menu,new Vector3(-width/50,0,0),1);
 			iTween.RotateTo(set_button,new Vector3(0,0,-90),1);
-			admob.Admob.Instance().removeBanner();
+			Admob.Instance().removeBanner();
 		}
 	}
 
@@ -176,7 +176,7 @@ public class L86M : MonoBehaviour {
 			StartCoroutine(wait(num));
 			break;
 		}
-		admob.Admob.Instance().removeBanner();
+		Admob.Instance().removeBanner();
 	}
 
 	/// <summary>
@@ -199,7 +199,7 @@ public class L86M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds(7);
-			if(!isSet) admob.Admob.Instance().removeBanner();
+			if(!isSet) Admob.Instance().removeBanner();
 			break;
 		}
 	}

@@ -37,7 +37,7 @@ public class L96M : MonoBehaviour {
 
 	
 	//ad
-	private admob.Admob ad;
+	private Admob ad;
 	
 	//Touch
 	Vector3 wp; // touch position in world space
@@ -132,8 +132,8 @@ public class L96M : MonoBehaviour {
 			break;
 		}
 		
-		admob.Admob.Instance().initAdmob("ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_ID", "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_ID");
-		admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+		Admob.Instance().initAdmob("ca-app-pub-XXXXXXXXXXXXXXXX/BANNER_ID", "ca-app-pub-XXXXXXXXXXXXXXXX/INTERSTITIAL_ID");
+		Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 		// wait(4) plays the transition sound, waits 1 + 7 = 8 seconds, then removes the banner
 		// shown on the line above.
 		StartCoroutine(wait(4));
@@ -141,7 +141,7 @@ public class L96M : MonoBehaviour {
 		
 		//show ads
 		//广告开始
-		ad = admob.Admob.Instance();
+		ad = Admob.Instance();
 		if (!ad.isInterstitialReady()) {
 			ad.loadInterstitial();
 		}
@@ -186,7 +186,7 @@ public class L96M : MonoBehaviour {
 				iTween.MoveTo( menu, new Vector3(0,0,0), 1.0f);
 				iTween.RotateTo( set_button, new Vector3(0,0,90), 1.0f);
 				
-				admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+				Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 			}
 			// close the menu
 			else
@@ -195,7 +195,7 @@ public class L96M : MonoBehaviour {
 				// we move the menu outside the screen
 				iTween.MoveTo( menu, new Vector3(-width/50,0,0), 1.0f);
 				iTween.RotateTo( set_button, new Vector3(0,0,-90), 1.0f);
-                admob.Admob.Instance().removeBanner();
+                Admob.Instance().removeBanner();
 			}
 		}
 		
@@ -246,7 +246,7 @@ public class L96M : MonoBehaviour {
 				iTween.MoveTo( menu, new Vector3(0,0,0), 1.0f);
 				iTween.RotateTo( set_button, new Vector3(0,0,90), 1.0f);
 
-				admob.Admob.Instance().showBannerRelative(admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
+				Admob.Instance().showBannerRelative(AdSize.Banner, AdPosition.TOP_CENTER, 0);
 			}
 			// close the menu
 			else
@@ -256,7 +256,7 @@ public class L96M : MonoBehaviour {
 				iTween.MoveTo( menu, new Vector3(-width/50,0,0), 1.0f);
 				iTween.RotateTo( set_button, new Vector3(0,0,-90), 1.0f);
 
-                admob.Admob.Instance().removeBanner();
+                Admob.Instance().removeBanner();
 			}
 	}
 	
@@ -292,7 +292,7 @@ public class L96M : MonoBehaviour {
 		default:
 			break;	
 		}
-        admob.Admob.Instance().removeBanner();
+        Admob.Instance().removeBanner();
 	}
 	
 	public void lightButton(int num){
@@ -594,7 +594,7 @@ public class L96M : MonoBehaviour {
 			break;
 		case 4:
 			yield return new WaitForSeconds(7);
-			if(!isSet) admob.Admob.Instance().removeBanner();
+			if(!isSet) Admob.Instance().removeBanner();
 			break;
 		default:
 			break;	
