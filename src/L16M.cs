@@ -34,7 +34,7 @@ public class L16M : MonoBehaviour {
 	public GameObject menu;
 	public GameObject UIbar;
 	public GameObject set_button;
-	public UnityEngine.UI.Text text;
+	public Text text;
 
 	public AudioClip[] ac = new AudioClip[3];
 	Admob ad;

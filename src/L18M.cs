@@ -28,7 +28,7 @@ public class L18M : MonoBehaviour {
 	public GameObject menu;
 	public GameObject UIbar;
 	public GameObject set_button;
-	public UnityEngine.UI.Text text;
+	public Text text;
   	public AudioClip[] ac = new AudioClip[3]; 
 
 	void Start () {
