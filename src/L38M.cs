@@ -244,7 +244,7 @@ public class L38M : MonoBehaviour {
 				currentMap [mapX - 1, mapY] = (byte)temp;
 				//数组位置替换
 				bt = butts [cellIndex (mapX, mapY)];
-				butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX - 1, mapY)];
+				butts [cellIndex (mapX, mapY)] = butts [cellIndex(mapX - 1, mapY)];
 				butts [cellIndex (mapX - 1, mapY)] = bt;
 				//游戏物体位置替换
 				wp = butts [cellIndex (mapX, mapY)].transform.position;
@@ -312,7 +312,7 @@ public class L38M : MonoBehaviour {
 					// Swap the buttons in the cell-indexed array as well as their world positions,
 					// so butts[cellIndex(x,y)] stays the button shown at cell (x,y).
 					bt = butts [cellIndex (mapX, mapY)];
-					butts [cellIndex (mapX, mapY)] = butts [cellIndex (mapX - 1, mapY)];
+					butts [cellIndex (mapX, mapY)] = butts [cellIndex(mapX - 1, mapY)];
 					butts [cellIndex (mapX - 1, mapY)] = bt;
 					//游戏物体位置替换
 					wp = butts [cellIndex (mapX, mapY)].transform.position;
