@@ -157,7 +157,7 @@ public class L16M : MonoBehaviour {
 				for(byte j=0;j<6;j++){
 					lines[j].SetActive(false);
 				}//隐藏连线
-				shuffle();//打乱
+				shuffle ();//打乱
 			}
 		}
 		// The back key toggles the same menu as setButton, and it works even after the level is
