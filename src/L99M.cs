@@ -51,7 +51,7 @@ public class L99M:MonoBehaviour {
 		menuBack.GetComponent<RectTransform> ().sizeDelta = new Vector2 (width + 200, height + 200);
 		menu.transform.position = new Vector3 (-width / 50, 0, 0);
 		UIbar.GetComponent<RectTransform> ().sizeDelta = new Vector2 (width - 30, 14);
-		shuffle();
+		shuffle ();
 		admob.Admob.Instance ().initAdmob ("ADMOB_BANNER_UNIT_ID",
 			"ADMOB_INTERSTITIAL_UNIT_ID");
 		admob.Admob.Instance ().showBannerRelative (admob.AdSize.Banner, admob.AdPosition.TOP_CENTER, 0);
